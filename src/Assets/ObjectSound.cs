@@ -1,0 +1,9 @@
+using EazyTools.SoundManager;
+using UnityEngine;
+
+public class ObjectSound : MonoBehaviour
+{
+    void Update() {
+        GetComponent<AudioSource>().volume = SoundManager.globalSoundsVolume;
+    }
+}
