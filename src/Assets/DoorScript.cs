@@ -77,6 +77,9 @@ public class DoorScript : MonoBehaviour
         if(triggerZoom) {
             Camera.main.GetComponent<Animator>().Play("IdleNormal");
         }
+        if (TriggerPostProccesing) {
+            PostProcessScript.ChangePostProcessing();
+        }
         int offset = 0;
         if (name.Contains("Left")){
             offset = 2;

@@ -262,7 +262,7 @@ public class PlayerController : MonoBehaviour
                     }
                 }
             }
-            else {
+            else if (horizontalMove == 0) {
                 ZeroVelocity();
             }
         }

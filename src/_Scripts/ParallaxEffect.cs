@@ -29,6 +29,8 @@ public class ParallaxEffect : MonoBehaviour
 
     void CheckActive() 
     {
+        parContainer.gameObject.SetActive(true);
+        StartCoroutine(EnableDelay());
     }
 
     IEnumerator EnableDelay()

@@ -16,7 +16,7 @@ public class Credits_Menu : MonoBehaviour
     {
         for (int i = 1; i < CreditObjects.Length; i++)
         {
-            CreditObjects[count].gameObject.SetActive(false);
+            CreditObjects[i].gameObject.SetActive(false);
         }
         count = 0;
         StartCoroutine(delay());

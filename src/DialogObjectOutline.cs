@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DialogObjectOutline : MonoBehaviour
+{
+    public Sprite SpriteNormal;
+    public Sprite SpriteOutlined;
+}

@@ -1,0 +1,6 @@
+public enum DialougeType
+{
+    None,
+    Normal,
+    Door,
+}
