@@ -44,3 +44,152 @@ public class PlayerTests
         Assert.Equal(-2f, james.rb.velocity.x, 3);
     }
 }
+
+public class PlayerActionTests
+{
+    [Fact]
+    public void J1_TouchAtTheRightFifthWalksTwoTapsRunAndLettingGoStops()
+    {
+        Scene.Reset();
+        PlayerController james = Scene.James();
+        Input.SetTouches(new Touch { position = new Vector2(1800, 500), tapCount = 1 });
+        Engine.Step();
+        Assert.Equal(4f, james.rb.velocity.x, 3);
+        Input.SetTouches(new Touch { position = new Vector2(100, 500), tapCount = 2 });
+        Engine.Step();
+        Assert.Equal(-10f, james.rb.velocity.x, 3);
+        Input.SetTouches();
+        Engine.Step();
+        Assert.Equal(0f, james.rb.velocity.x);
+    }
+
+    [Fact]
+    public void J2_FlashlightTogglesWithFButtonBAndMobileButton()
+    {
+        Scene.Reset();
+        PlayerController james = Scene.James();
+        GameObject sprite = james.transform.GetChild(0).gameObject;
+        james.GetComponent<JamesSFXs>().ToggleFlashLight = Scene.Clip("click");
+        james.hasFlashlight = true;
+        james.canEquipFlashlight = true;
+
+        Scene.Press(KeyCode.F);
+        Assert.True(sprite.Is("Flashlight_Equip"));
+        Assert.False(james.canMove);
+        Assert.False(Inventory.instance.CanEnableInventory);
+        Assert.False(james.flashlightObject.activeSelf);
+        Engine.Run(1);
+        Assert.True(james.flashlightObject.activeSelf);
+        Assert.True(james.flashlightEquiped && james.canMove && Inventory.instance.CanEnableInventory);
+        Assert.True(Scene.Playing("click"));
+
+        Scene.Press("B");
+        Assert.True(sprite.Is("Flashlight_Remove"));
+        Assert.False(james.flashlightObject.activeSelf);
+        Engine.Run(1);
+        Assert.False(james.flashlightEquiped);
+
+        james.onlyWalk = true;
+        james.EquipFlashLightMobile();
+        Assert.True(sprite.Is("Flashlight_Remove"));
+        james.onlyWalk = false;
+        james.EquipFlashLightMobile();
+        Engine.Run(1);
+        Assert.True(james.flashlightEquiped);
+
+        james.FlashLightFlicker();
+        Assert.True(james.flashlightObject.Is("FlashlightFlicker"));
+        AxingSound axing = james.gameObject.AddComponent<AxingSound>();
+        axing.DisableFlashLight();
+        Assert.False(james.flashlightObject.activeSelf || james.flashlightEquiped);
+        Assert.True(james.canEquipFlashlight);
+        james.flashlightObject.SetActive(true);
+        james.flashlightEquiped = true;
+        axing.DeactiveFlashLight();
+        Assert.False(james.flashlightObject.activeSelf || james.flashlightEquiped);
+    }
+
+    [Fact]
+    public void J3_PaddleHitsPakoTillItDies()
+    {
+        Scene.Reset();
+        Engine.Layers[8] = "AttackObject";
+        PlayerController james = Scene.James();
+        GameObject pako = Scene.Make("Pako", null, false);
+        GameObject pakoObj = Scene.Make("PakoObj", pako.transform);
+        GameObject body = Scene.Make("Body", pakoObj.transform);
+        body.transform.position = new Vector3(2.5f, 0, 0);
+        body.layer = 8;
+        body.Anim();
+        body.AddComponent<BoxCollider2D>();
+        Rigidbody2D rb = body.AddComponent<Rigidbody2D>();
+        rb.bodyType = RigidbodyType2D.Static;
+        PakoAI ai = pako.With<PakoAI>(("pakoOBJ", pakoObj.transform), ("health", 2), ("isActive", false), ("points", new System.Collections.Generic.List<Transform> { pakoObj.transform }));
+        pako.SetActive(true);
+        GameObject paddle = Scene.Make("Paddle");
+        Scene.Make("Lake").With<LakeScenario>(("paddleObject", paddle)).PickUpPaddle();
+        Assert.False(paddle.activeSelf);
+
+        Scene.Press(KeyCode.Space);
+        Assert.True(james.transform.GetChild(0).gameObject.Is("James_Paddle_Attack"));
+        Assert.False(james.hasPaddle);
+        Engine.Run(0.8f);
+        Assert.True(body.Is("LoseHealth"));
+        Assert.Equal(1, Scene.Get<int>(ai, "health"));
+        Assert.True(james.hasPaddle);
+        Engine.Run(0.6f);
+
+        james.SwingPaddleMobile();
+        Engine.Run(0.8f);
+        Assert.True(body.Is("Die"));
+        Assert.Equal(0, Scene.Get<int>(ai, "health"));
+        Assert.Equal(0f, rb.gravityScale);
+        Assert.False(body.GetComponent<BoxCollider2D>().enabled);
+    }
+
+    [Fact]
+    public void J4_StompsBloodOntoTheScreenThenThanks()
+    {
+        Scene.Reset();
+        PlayerController james = Scene.James();
+        GameObject thanks = Scene.Make("ThankYou", null, false);
+        Scene.Make("Level1Manager").With<Level1Manager>(("ThankYouScreen", thanks), ("chapter_title", Scene.Make("Title", null, false)));
+        GameObject blood = Scene.Make("Blood_Screen");
+        for (int i = 0; i < 3; i++) Scene.Make("Blood" + i, blood.transform, false);
+        james.triggeredObject = Scene.Make("Zombie_Head");
+
+        Scene.Press(KeyCode.S);
+        Assert.True(blood.transform.GetChild(0).gameObject.activeSelf);
+        Assert.False(james.canMove);
+        Scene.Press(KeyCode.S);
+        Assert.False(blood.transform.GetChild(1).gameObject.activeSelf);
+        Engine.Run(2);
+        Scene.Press(KeyCode.S);
+        Engine.Run(2);
+        Scene.Press(KeyCode.S);
+        Assert.True(blood.transform.GetChild(2).gameObject.activeSelf);
+        Assert.False(thanks.activeSelf);
+        Engine.Run(3);
+        Assert.True(thanks.activeSelf);
+    }
+
+    [Fact]
+    public void J5_IdleTouchInTheMiddleLightsACigaretteAfterPuttingTheFlashlightAway()
+    {
+        Scene.Reset();
+        PlayerController james = Scene.James();
+        GameObject sprite = james.transform.GetChild(0).gameObject;
+        james.flashlightObject.SetActive(true);
+        james.flashlightEquiped = true;
+        Input.SetTouches(new Touch { position = new Vector2(960, 540), tapCount = 1 });
+        Engine.Run(39);
+        Assert.False(james.IsIdle);
+        Engine.Run(41.5f);
+        Assert.False(james.flashlightObject.activeSelf);
+        Assert.True(james.IsIdle);
+        Assert.False(james.canMove || james.canEquipFlashlight || Inventory.instance.CanEnableInventory);
+        Assert.True(sprite.Is("James_Ligting_Cig") || sprite.Is("James_Smoking"));
+        Engine.Run(12);
+        Assert.True(sprite.Is("James_Smoking"));
+    }
+}

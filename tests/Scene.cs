@@ -86,7 +86,7 @@ public static class Scene
         james.tag = "Player";
         james.transform.position = new Vector3(x, 0, 0);
         GameObject sprite = Make("Sprite", james.transform);
-        sprite.Anim(("Flashlight_Equip", 0.9f), ("Flashlight_Remove", 0.5f));
+        sprite.Anim(("Flashlight_Equip", 0.9f), ("Flashlight_Remove", 1f));
         sprite.AddComponent<GroundCheck>();
         GameObject flashlight = Make("Flashlight", james.transform, false);
         flashlight.Anim();
