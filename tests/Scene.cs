@@ -108,6 +108,26 @@ public static class Scene
         return player;
     }
 
+    // The slot animations move the slots; the host puts the one focused in the middle at x = 0.
+    public static void PlaceSlots()
+    {
+        foreach (GameObject slot in Inventory.instance.slots)
+        {
+            Animator a = slot.GetComponent<Animator>();
+            bool middle = a.Is("Middle") || a.Is("FocusLeft") || a.Is("FocusRight");
+            slot.transform.localPosition = new Vector3(middle ? 0 : a.Is("Left") || a.Is("MoveLeft") ? -2 : 2, 0, 0);
+        }
+    }
+
+    public static Item Item(string name, Item.ItemType type, string text = "")
+    {
+        GameObject go = Make(name, null, false);
+        go.AddComponent<SpriteRenderer>();
+        Item item = go.With<Item>(("type", type), ("itemText", text));
+        go.SetActive(true);
+        return item;
+    }
+
     public static GameObject Camera()
     {
         GameObject cam = Make("Main Camera", null, false);
