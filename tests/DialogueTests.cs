@@ -3,6 +3,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Scene;
 
 public class DialogueTests
 {
@@ -11,8 +12,8 @@ public class DialogueTests
     [Fact]
     public void J6_TypesPagesSkipsHidesAndRaisesTheEndByType()
     {
-        Scene.Reset();
-        Scene.James();
+        Reset();
+        James();
         int normal = 0, door = 0;
         Dialogue.DialougeFinished onNormal = () => normal++, onDoor = () => door++;
         Dialogue.NormalText += onNormal;
@@ -23,7 +24,7 @@ public class DialogueTests
             Assert.Equal("H", Said());
             Engine.Run(0.5f);
             Assert.Equal("Hello there. ", Said());
-            Scene.Press("Interact");
+            Press("Interact");
             Engine.Run(0.5f);
             Assert.Equal("Second page ", Said());
             Engine.Run(5.6f);
@@ -33,7 +34,7 @@ public class DialogueTests
             Dialogue.instance.ShowText("Open it", DialougeType.Door);
             Engine.Run(0.5f);
             Assert.True(Dialogue.instance.dialogueObject.activeSelf);
-            Scene.Press("A");
+            Press("A");
             Engine.Run(0.6f);
             Assert.False(Dialogue.instance.dialogueObject.activeSelf);
             Assert.Equal((1, 1), (normal, door));
@@ -51,46 +52,41 @@ public class DialogueTests
     }
 
     [Fact]
-    public void J6_AFullTextBoxStartsANewPageAndAnIntroSceneKeepsTheBubble()
+    public void J6_AFullTextBoxStartsANewPageAnIntroKeepsTheBubbleAndWallsFlipIt()
     {
-        Scene.Reset();
-        Scene.James();
+        Reset();
+        James();
         Dialogue.instance.text.maxVisibleCharacters = 10;
         Dialogue.instance.ShowText("one two three four", DialougeType.None);
         Engine.Run(0.5f);
         Assert.Equal("one two ", Said());
-        Scene.Press("Interact");
+        Press("Interact");
         Engine.Run(0.5f);
         Assert.Equal("three four ", Said());
 
         Engine.BuildScenes.Add("Chapter_000_Intro");
         SceneManager.LoadScene(0);
-        Scene.James();
+        James();
         Dialogue.instance.ShowText("It was dark", DialougeType.None);
         Engine.Run(10);
         Assert.True(Dialogue.instance.dialogueObject.activeSelf);
         Assert.Equal("It was dark ", Said());
-    }
 
-    [Fact]
-    public void J6_TheBubbleFlipsSidesAtAWall()
-    {
-        Scene.Reset();
-        GameObject bubble = Scene.Make("Bubble");
+        GameObject bubble = Make("Bubble");
         bubble.transform.localPosition = new Vector3(2, 3, 0);
-        GameObject fix = Scene.Make("James");
+        GameObject fix = Make("James");
         fix.With<DialogueBubblePositionFix>(("dialogueBubble", bubble.transform));
-        fix.Enter(Scene.Make("Table"));
+        fix.Enter(Make("Table"));
         Assert.Equal(new Vector3(2, 3, 0), bubble.transform.localPosition);
-        fix.Enter(Scene.Make("LeftWall"));
+        fix.Enter(Make("LeftWall"));
         Assert.Equal(new Vector3(-2, 3, 0), bubble.transform.localPosition);
-        fix.Enter(Scene.Make("LeftWall"), "OnTriggerExit2D");
+        fix.Enter(Make("LeftWall"), "OnTriggerExit2D");
         Assert.Equal(new Vector3(2, 3, 0), bubble.transform.localPosition);
     }
 
     static DialogueObjectTrigger Trigger(string name, DialogueObjectTrigger.InteractionType type, params (string, object)[] fields)
     {
-        GameObject go = Scene.Make(name, null, false);
+        GameObject go = Make(name, null, false);
         go.AddComponent<SpriteRenderer>();
         DialogueObjectTrigger t = go.With<DialogueObjectTrigger>(fields);
         t.type = type;
@@ -103,16 +99,16 @@ public class DialogueTests
     [Fact]
     public void J7_AnImportantTriggerPlaysEverythingInOrderAndHoldsJames()
     {
-        Scene.Reset();
+        Reset();
         PlayerPrefs.SetString("language", "spanish");
-        PlayerController james = Scene.James();
-        GameObject lamp = Scene.Make("Lamp"), box = Scene.Make("Box"), hidden = Scene.Make("Hidden", null, false);
+        PlayerController james = James();
+        GameObject lamp = Make("Lamp"), box = Make("Box"), hidden = Make("Hidden", null, false);
         Animator first = lamp.Anim(("Swing", 1)), second = box.Anim(("Fall", 2));
         Rigidbody2D rb = box.AddComponent<Rigidbody2D>();
         rb.bodyType = RigidbodyType2D.Kinematic;
         int events = 0;
         DialogueObjectTrigger t = Trigger("Painting", DialogueObjectTrigger.InteractionType.AutoTrigger,
-            ("importantTrigger", true), ("oneTime", true), ("audioTrigger", true), ("timeToTriggerAudio", 1f), ("clip", Scene.Clip("whisper")),
+            ("importantTrigger", true), ("oneTime", true), ("audioTrigger", true), ("timeToTriggerAudio", 1f), ("clip", Clip("whisper")),
             ("animationTrigger", true), ("physicsTrigger", true), ("rbObject", rb), ("eventTrigger", true),
             ("animators", new List<DialogueObjectTrigger.AnimatorTrigger> {
                 new DialogueObjectTrigger.AnimatorTrigger { animator = first, startTime = 0.5f, animationName = "Swing" },
@@ -132,7 +128,7 @@ public class DialogueTests
         Assert.False(second.Is("Fall"));
         Assert.Equal("Escalofriante. ", Dialogue.instance.text.text);
         Engine.Run(0.5f);
-        Assert.True(Scene.Playing("whisper"));
+        Assert.True(Playing("whisper"));
         Assert.False(second.Is("Fall"));
         Engine.Run(0.5f);
         Assert.True(second.Is("Fall"));
@@ -148,9 +144,9 @@ public class DialogueTests
     [Fact]
     public void J7_AClickTriggerOutlinesOnApproachAndRepeatsItsText()
     {
-        Scene.Reset();
+        Reset();
         PlayerPrefs.SetString("language", "english");
-        PlayerController james = Scene.James();
+        PlayerController james = James();
         Sprite normal = Scene.Sprite(), outlined = Scene.Sprite();
         int events = 0;
         DialogueObjectTrigger t = Trigger("Clock", DialogueObjectTrigger.InteractionType.ClickTrigger, ("eventTrigger", true));
@@ -183,12 +179,12 @@ public class DialogueTests
     [Fact]
     public void J7_J14_ACheckpointOnStartHoldsJamesTillEscape()
     {
-        Scene.Reset();
+        Reset();
         PlayerPrefs.SetString("language", "english");
-        PlayerController james = Scene.James();
-        GameObject window = Scene.Make("CheckpointWindow", null, false);
+        PlayerController james = James();
+        GameObject window = Make("CheckpointWindow", null, false);
         window.Anim();
-        CheckpointWindow checkpoint = window.With<CheckpointWindow>(("content", Scene.Make("Content").AddComponent<TextMeshProUGUI>()), ("balloonPop", Scene.Clip("pop")));
+        CheckpointWindow checkpoint = window.With<CheckpointWindow>(("content", Make("Content").AddComponent<TextMeshProUGUI>()), ("balloonPop", Clip("pop")));
         window.SetActive(true);
         DialogueObjectTrigger t = Trigger("Balloon Checkpoint", DialogueObjectTrigger.InteractionType.OnStartTrigger);
         t.gameObject.SetActive(true);
@@ -198,11 +194,11 @@ public class DialogueTests
         Assert.Equal("Creepy.", checkpoint.content.text);
         Assert.True(window.Is("Show"));
         Assert.False(james.canMove);
-        Scene.Press(KeyCode.Escape);
+        Press(KeyCode.Escape);
         Assert.False(checkpoint.windowOn);
         Assert.True(window.Is("Hide"));
         Assert.False(t.gameObject.activeSelf);
-        Assert.True(Scene.Playing("pop"));
+        Assert.True(Playing("pop"));
         Assert.True(james.canMove);
     }
 }

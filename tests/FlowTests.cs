@@ -7,6 +7,7 @@ using UnityEngine.PostProcessing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Scene;
 
 public class FlowTests
 {
@@ -15,24 +16,24 @@ public class FlowTests
     [Fact]
     public void J18_SplashSetsFirstRunVolumesAndTheStartScreenLoadsOn()
     {
-        Scene.Reset();
+        Reset();
         Engine.BuildScenes.AddRange(new[] { "Splash", "Start_Demo", "Menu_Demo" });
         SceneManager.LoadScene("Splash");
-        SplashManager splash = Scene.Make("Splash").AddComponent<SplashManager>();
+        SplashManager splash = Make("Splash").AddComponent<SplashManager>();
         Engine.Step();
         Assert.Equal(1, PlayerPrefs.GetInt("FirstTime"));
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("SFXVolume"));
         PlayerPrefs.SetFloat("SFXVolume", 0.9f);
-        Scene.Make("Splash again").AddComponent<SplashManager>();
+        Make("Splash again").AddComponent<SplashManager>();
         Engine.Step();
         Assert.Equal(0.9f, PlayerPrefs.GetFloat("SFXVolume"));
         splash.ToMainMenu();
         Assert.Equal("Start_Demo", Loaded());
 
         LanguageScript.ChangeLanguage(Language.dutch);
-        GameObject[] eyes = Enumerable.Range(0, 3).Select(i => Scene.Make("Eye" + i, null, false)).ToArray();
-        StartAnimManager start = Scene.Make("Start").With<StartAnimManager>(("Eyes", eyes), ("MainAnim", Scene.Make("Logo").Anim(("Intro", 1))),
-            ("langText", Scene.Make("Lang").AddComponent<TextMeshPro>()));
+        GameObject[] eyes = Enumerable.Range(0, 3).Select(i => Make("Eye" + i, null, false)).ToArray();
+        StartAnimManager start = Make("Start").With<StartAnimManager>(("Eyes", eyes), ("MainAnim", Make("Logo").Anim(("Intro", 1))),
+            ("langText", Make("Lang").AddComponent<TextMeshPro>()));
         start.MainAnim.Play("Intro");
         Engine.Run(1.2f);
         Assert.Equal(new[] { true, false, false }, eyes.Select(e => e.activeSelf));
@@ -41,7 +42,7 @@ public class FlowTests
         Assert.Equal("dutch", start.langText.text);
         start.ChangeLanguage(1);
         Assert.Equal("english", PlayerPrefs.GetString("language"));
-        Scene.Press(KeyCode.KeypadEnter);
+        Press(KeyCode.KeypadEnter);
         Assert.Equal("Menu_Demo", Loaded());
 
         SceneLoader.LoadPreviousScene();
@@ -58,14 +59,14 @@ public class FlowTests
     [Fact]
     public void J19_TheIntroShowsFourParagraphsThenFadesIntoTheGame()
     {
-        Scene.Reset();
+        Reset();
         Engine.BuildScenes.AddRange(new[] { "Chapter_000_Intro", "Chapter_001_The_Fall" });
         SceneManager.LoadScene(0);
-        GameObject bubble = Scene.Make("Bubble", null, false), skip = Scene.Make("Skip", null, false), fade = Scene.Make("FadeBG");
+        GameObject bubble = Make("Bubble", null, false), skip = Make("Skip", null, false), fade = Make("FadeBG");
         fade.Anim();
-        GameObject intro = Scene.Make("Intro", null, false);
+        GameObject intro = Make("Intro", null, false);
         intro.With<Dialogue>(("dialogueObject", bubble), ("text", bubble.AddComponent<TextMeshPro>()), ("textWriteSpeed", 0.001f));
-        IntroDialogue dialogue = intro.With<IntroDialogue>(("fadeBG", fade.AddComponent<Image>()), ("skipText", skip.AddComponent<TextMeshPro>()), ("music", Scene.Clip("intro", 200)));
+        IntroDialogue dialogue = intro.With<IntroDialogue>(("fadeBG", fade.AddComponent<Image>()), ("skipText", skip.AddComponent<TextMeshPro>()), ("music", Clip("intro", 200)));
         intro.SetActive(true);
         Engine.Run(29);
         Assert.True(SoundManager.HasMusic("intro"));
@@ -75,12 +76,12 @@ public class FlowTests
         Assert.True(skip.activeSelf);
         Engine.Run(0.4f);
         Assert.StartsWith("Father, Mother", bubble.GetComponent<TextMeshPro>().text);
-        Scene.Press("Interact");
+        Press("Interact");
         Engine.Run(0.2f);
         Assert.StartsWith("Reports", bubble.GetComponent<TextMeshPro>().text);
         Engine.Run(20);
         Assert.StartsWith("The task", bubble.GetComponent<TextMeshPro>().text);
-        Scene.Press("A");
+        Press("A");
         Engine.Run(1);
         Assert.True(fade.Is("FadeIn"));
         Engine.Run(0.5f);
@@ -89,10 +90,10 @@ public class FlowTests
 
     static Level1Manager Level(bool startAnimation, out GameObject title)
     {
-        title = Scene.Make("Title", null, false);
-        GameObject level = Scene.Make("Level1", null, false);
-        Level1Manager manager = level.With<Level1Manager>(("startAnimation", startAnimation), ("chapter_title", title), ("tutorial", Scene.Make("Tutorial", null, false)),
-            ("waterDripParticle", Scene.Make("Drip")), ("jamesIllumination", Scene.Make("Light")), ("tutorialFlashLight", Scene.Make("TutorialFlash")));
+        title = Make("Title", null, false);
+        GameObject level = Make("Level1", null, false);
+        Level1Manager manager = level.With<Level1Manager>(("startAnimation", startAnimation), ("chapter_title", title), ("tutorial", Make("Tutorial", null, false)),
+            ("waterDripParticle", Make("Drip")), ("jamesIllumination", Make("Light")), ("tutorialFlashLight", Make("TutorialFlash")));
         manager.waterDripParticle.AddComponent<ParticleSystem>();
         manager.jamesIllumination.Anim();
         manager.tutorialFlashLight.Anim();
@@ -103,14 +104,14 @@ public class FlowTests
     [Fact]
     public void J20_ChapterOneOpensWithJamesLayingDownThenFreesHim()
     {
-        Scene.Reset();
-        Scene.Make("DontDestroy").AddComponent<DontDestroy>();
-        PlayerController james = Scene.James();
+        Reset();
+        Make("DontDestroy").AddComponent<DontDestroy>();
+        PlayerController james = James();
         GameObject cam = Camera.main.gameObject;
         ProCamera2D pro = cam.GetComponent<ProCamera2D>();
         pro.enabled = false;
         Level1Manager level = Level(true, out GameObject title);
-        Scene.Make("Sounds").With<Level1SoundLibrary>(("bgMusic", Scene.Clip("001", 100)), ("environment_random", Scene.Clip("wind")));
+        Make("Sounds").With<Level1SoundLibrary>(("bgMusic", Clip("001", 100)), ("environment_random", Clip("wind")));
         Engine.Step();
         Assert.True(level.tutorial.activeSelf);
         Assert.True(james.isLimping);
@@ -134,32 +135,32 @@ public class FlowTests
         Engine.Run(0.5f);
         Assert.StartsWith("Argh, my leg hurts", Dialogue.instance.text.text);
         Engine.Run(26);
-        Assert.True(Scene.Playing("wind"));
+        Assert.True(Playing("wind"));
     }
 
     [Fact]
     public void J20_SpawnsFollowTheScenarioAcrossLoads()
     {
-        Scene.Reset();
+        Reset();
         Engine.BuildScenes.AddRange(new[] { "Demo_Extended_Menu", "Demo_Extended" });
         PostProcessingProfile[] profiles = Enumerable.Range(0, 5).Select(i => ScriptableObject.CreateInstance<PostProcessingProfile>()).ToArray();
         PlayerController james = null;
         SceneManager.sceneLoaded += (scene, mode) =>
         {
-            james = Scene.James();
+            james = James();
             Camera.main.gameObject.AddComponent<PostProcessingBehaviour>();
             Camera.main.gameObject.AddComponent<SwapPostProcessProfile>().Profiles = profiles;
             Level(false, out GameObject title);
-            GameObject fade = Scene.Make("FadeScreen");
+            GameObject fade = Make("FadeScreen");
             fade.Anim();
-            GameObject[] points = Enumerable.Range(1, 5).Select(i => Scene.Make("Spawn" + i, null, false)).ToArray();
+            GameObject[] points = Enumerable.Range(1, 5).Select(i => Make("Spawn" + i, null, false)).ToArray();
             for (int i = 0; i < 5; i++) points[i].transform.position = new Vector3(100 * (i + 1), 0, 0);
-            Scene.Make("Spawner").With<James_Spawn_Manager>(("Player", james.gameObject), ("SpawnPoint1", points[0]), ("SpawnPoint2", points[1]),
+            Make("Spawner").With<James_Spawn_Manager>(("Player", james.gameObject), ("SpawnPoint1", points[0]), ("SpawnPoint2", points[1]),
                 ("SpawnPoint3", points[2]), ("SpawnPoint4", points[3]), ("SpawnPoint5", points[4]), ("FadeScreen", fade.GetComponent<Animator>()));
-            Scene.Make("Portal").With<Enter_Portal>(("FadeScreen", fade.GetComponent<Animator>()), ("Portal_Sound", Scene.Clip("portal")));
+            Make("Portal").With<Enter_Portal>(("FadeScreen", fade.GetComponent<Animator>()), ("Portal_Sound", Clip("portal")));
             Engine.Step();
         };
-        GameObject keeper = Scene.Make("DontDestroy");
+        GameObject keeper = Make("DontDestroy");
         keeper.AddComponent<DontDestroy>().Scenario = "Continue";
         SceneManager.LoadScene("Demo_Extended");
         Assert.Equal(100f, james.transform.position.x);
@@ -167,7 +168,7 @@ public class FlowTests
         Assert.True(james.canMove && james.hasFlashlight);
 
         GameObject.Find("Portal").Enter(james.gameObject);
-        Assert.True(Scene.Playing("portal"));
+        Assert.True(Playing("portal"));
         Assert.False(james.canMove);
         Engine.Run(1.02f);
         Assert.Equal("DreamScene", DontDestroy.Instance.Scenario);
@@ -177,7 +178,7 @@ public class FlowTests
         Engine.Run(10.1f);
         Assert.True(james.canMove);
 
-        Scene.Make("Second keeper").AddComponent<DontDestroy>();
+        Make("Second keeper").AddComponent<DontDestroy>();
         Engine.Step();
         Assert.Single(Resources.FindObjectsOfTypeAll(typeof(DontDestroy)));
         foreach ((string scenario, float x) in new[] { ("Woods", 300f), ("Lake", 400f), ("Grave", 500f) })
@@ -197,14 +198,14 @@ public class FlowTests
     [Fact]
     public void J20_TheDreamSceneWakesJamesToItsOwnMusic()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
-        AudioClip woods = Scene.Clip("woods", 60);
+        Reset();
+        PlayerController james = James();
+        AudioClip woods = Clip("woods", 60);
         SoundManager.PlayMusic(woods, 1, true, false);
-        GameObject fade = Scene.Make("Fade");
+        GameObject fade = Make("Fade");
         fade.Anim();
-        GameObject dream = Scene.Make("Dream", null, false);
-        dream.With<DreamSceneManager>(("FadeScreen", fade.GetComponent<Animator>()), ("BgSound", Scene.Clip("dream", 60)), ("stopBgSound", woods));
+        GameObject dream = Make("Dream", null, false);
+        dream.With<DreamSceneManager>(("FadeScreen", fade.GetComponent<Animator>()), ("BgSound", Clip("dream", 60)), ("stopBgSound", woods));
         dream.SetActive(true);
         Assert.True(fade.Is("FadeOutSlow"));
         Engine.Step();
@@ -219,20 +220,20 @@ public class FlowTests
     [Fact]
     public void J30_TheChapterEndsInBloodAndThanksThenBackToTheMenu()
     {
-        Scene.Reset();
+        Reset();
         Engine.BuildScenes.Add("Demo_Extended_Menu");
-        PlayerController james = Scene.James();
-        GameObject paintings = Scene.Make("Paintings"), balloon = Scene.Make("Balloon"), smiths = Scene.Make("TheSmiths", null, false);
-        GameObject blood = Scene.Make("Blood", null, false), thanks = Scene.Make("Thanks", null, false);
+        PlayerController james = James();
+        GameObject paintings = Make("Paintings"), balloon = Make("Balloon"), smiths = Make("TheSmiths", null, false);
+        GameObject blood = Make("Blood", null, false), thanks = Make("Thanks", null, false);
         paintings.Anim(("Cry", 2));
         thanks.Anim();
         thanks.AddComponent<ThanksScreenObj>();
-        EndChapter1Scenario end = Scene.Make("End").With<EndChapter1Scenario>(("paintings", paintings.GetComponent<Animator>()), ("screamSfx", Scene.Clip("scream")),
+        EndChapter1Scenario end = Make("End").With<EndChapter1Scenario>(("paintings", paintings.GetComponent<Animator>()), ("screamSfx", Clip("scream")),
             ("balloon", balloon), ("theSmithesText", smiths), ("thankYouScreen", thanks), ("bloodOnScreen", blood));
         end.End();
         Assert.False(james.canMove || balloon.activeSelf);
         Engine.Run(1);
-        Assert.True(paintings.Is("Cry") && blood.activeSelf && Scene.Playing("scream"));
+        Assert.True(paintings.Is("Cry") && blood.activeSelf && Playing("scream"));
         Engine.Run(5.1f);
         Assert.True(smiths.activeSelf);
         Assert.False(thanks.activeSelf);
@@ -240,7 +241,7 @@ public class FlowTests
         Assert.True(thanks.activeSelf);
 
         thanks.SetActive(false);
-        Scene.Make("Trigger").With<ThankYouScreenTrigger>(("ThankYouScreenObj", thanks)).gameObject.Enter(james.gameObject);
+        Make("Trigger").With<ThankYouScreenTrigger>(("ThankYouScreenObj", thanks)).gameObject.Enter(james.gameObject);
         Assert.True(thanks.activeSelf);
         Time.timeScale = 0;
         thanks.GetComponent<ThanksScreenObj>().DeactivateScreen();

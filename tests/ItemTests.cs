@@ -3,18 +3,19 @@ using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
 using UnityEngine.PostProcessing;
 using Xunit;
+using static Scene;
 
 public class ItemTests
 {
     [Fact]
     public void J8_ExaminingOpensTheWindowAndClosingRunsTheScenario()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
+        Reset();
+        PlayerController james = James();
         Item photo = Scene.Item("Photo", Item.ItemType.Examine, "The Smiths, 1990.");
         photo.examineImage = Scene.Sprite();
-        photo.ExamineSound = Scene.Clip("paper");
-        GameObject after = Scene.Make("After", null, false);
+        photo.ExamineSound = Clip("paper");
+        GameObject after = Make("After", null, false);
         photo.gameObject.With<ScenarioTrigger>(("afterExaminationEnabled", true), ("afterExaminationObject", new[] { after }));
 
         photo.gameObject.SendMessage("OnMouseDown");
@@ -24,7 +25,7 @@ public class ItemTests
         Assert.Equal("Click 'E' to exit", window.closeText.text);
         Assert.Equal(photo.examineImage, window.contentImage.sprite);
         Assert.True(window.gameObject.Is("Show"));
-        Assert.True(Scene.Playing("paper"));
+        Assert.True(Playing("paper"));
         Assert.False(james.canMove);
         window.CloseExamineWindow();
         Engine.Step();
@@ -41,15 +42,15 @@ public class ItemTests
     [Fact]
     public void J8_PowerUpIsPickedThenUsedFromTheInventory()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
+        Reset();
+        PlayerController james = James();
         Item pills = Scene.Item("Pills", Item.ItemType.PowerUp, "Painkillers.");
         pills.PowerUpUseText = "Better.";
-        pills.PowerUpUseSound = Scene.Clip("swallow");
+        pills.PowerUpUseSound = Clip("swallow");
         int picked = 0;
         pills.PickPowerUpMethod.AddListener(() => picked++);
         pills.UsePowerUpMethod.AddListener(james.HealJames);
-        Scene.Make("James_Heal_Effect", james.transform, false);
+        Make("James_Heal_Effect", james.transform, false);
         james.DamageJames();
         Item key = Scene.Item("Key", Item.ItemType.Usable, "A key.");
 
@@ -64,13 +65,13 @@ public class ItemTests
         Engine.Run(6);
         Inventory.instance.InventoryMobileButton();
         Engine.Step();
-        Scene.Press(KeyCode.A);
-        Scene.PlaceSlots();
-        Scene.Press("Interact");
+        Press(KeyCode.A);
+        PlaceSlots();
+        Press("Interact");
         Assert.False(pills);
         Assert.False(Inventory.instance.inventoryOn);
         Assert.False(james.isLimping);
-        Assert.True(Scene.Playing("swallow"));
+        Assert.True(Playing("swallow"));
         Engine.Run(0.5f);
         Assert.Equal("Better. ", Dialogue.instance.text.text);
     }
@@ -78,8 +79,8 @@ public class ItemTests
     [Fact]
     public void J9_TheInventoryOpensOnlyWhenFreeAndScrollsRound()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
+        Reset();
+        PlayerController james = James();
         Sprite plain = Scene.Sprite(), selected = Scene.Sprite();
         foreach (GameObject s in Inventory.instance.slots)
         {
@@ -101,16 +102,16 @@ public class ItemTests
         Assert.True(slots[0].Is("Left") && slots[1].Is("Middle") && slots[2].Is("Right"));
         Assert.Equal(selected, slots[1].GetComponent<SpriteRenderer>().sprite);
 
-        Scene.Press(KeyCode.A);
+        Press(KeyCode.A);
         Assert.True(slots[0].Is("FocusLeft") && slots[1].Is("MoveRight") && slots[2].Is("HideRight"));
-        Scene.Press("LeftScroll");
+        Press("LeftScroll");
         Assert.True(slots[2].Is("HideRight"));
         Engine.Run(0.2f);
         Assert.Equal(selected, slots[0].GetComponent<SpriteRenderer>().sprite);
         Inventory.instance.ScrollInventoryRight();
         Assert.True(slots[2].Is("ShowLeft") && slots[0].Is("MoveRight") && slots[1].Is("HideRight"));
         Engine.Run(0.2f);
-        Scene.Press("RightScroll");
+        Press("RightScroll");
         Assert.True(slots[2].Is("HideLeft") && slots[0].Is("FocusRight") && slots[1].Is("ShowRight"));
 
         Inventory.instance.TriggerInventory();
@@ -120,20 +121,20 @@ public class ItemTests
 
     static DoorScript Door(string name, float x, GameObject key, string locked = "Locked.", string before = "")
     {
-        GameObject go = Scene.Make(name, null, false);
+        GameObject go = Make(name, null, false);
         go.transform.position = new Vector3(x, 0, 0);
-        GameObject next = Scene.Make("Next of " + name);
+        GameObject next = Make("Next of " + name);
         next.transform.position = new Vector3(x + 30, 0, 0);
         DoorScript door = go.With<DoorScript>(("nextDoor", next.transform), ("locked", key != null), ("unlockItem", key),
-            ("lockedText", locked), ("lockedSound", Scene.Clip("rattle")), ("beforeOpenText", before));
+            ("lockedText", locked), ("lockedSound", Clip("rattle")), ("beforeOpenText", before));
         return door;
     }
 
     [Fact]
     public void J10_ALockedDoorOpensWithItsKeyAndTakesJamesToTheNextDoor()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
+        Reset();
+        PlayerController james = James();
         Item key = Scene.Item("Key", Item.ItemType.Usable), spoon = Scene.Item("Spoon", Item.ItemType.Usable);
         DoorScript door = Door("Basement Door Left", 10, key.gameObject);
         door.gameObject.SetActive(true);
@@ -146,22 +147,22 @@ public class ItemTests
         door.gameObject.Enter(james.gameObject);
         james.gameObject.Enter(door.gameObject, "OnTriggerStay2D");
         door.gameObject.SendMessage("OnMouseDown");
-        Assert.True(Scene.Playing("rattle"));
+        Assert.True(Playing("rattle"));
         Engine.Run(0.5f);
         Assert.Equal("Locked. ", Dialogue.instance.text.text);
 
         Engine.Run(6);
         Inventory.instance.InventoryMobileButton();
-        Scene.PlaceSlots();
+        PlaceSlots();
         spoon.UseItem();
         Engine.Run(0.5f);
         Assert.Equal("Not useful ", Dialogue.instance.text.text);
         Assert.True(door.locked);
         Engine.Run(6);
         Inventory.instance.InventoryMobileButton();
-        Scene.Press(KeyCode.A);
-        Scene.PlaceSlots();
-        Scene.Press("Interact");
+        Press(KeyCode.A);
+        PlaceSlots();
+        Press("Interact");
         Assert.False(door.locked);
         Engine.Run(0.5f);
         Assert.Equal("Door is unlocked ", Dialogue.instance.text.text);
@@ -184,8 +185,8 @@ public class ItemTests
     [Fact]
     public void J10_ABeforeOpenTextOpensTheDoorWhenItEndsAndSwapsThePostProcessing()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
+        Reset();
+        PlayerController james = James();
         GameObject cam = UnityEngine.Camera.main.gameObject;
         PostProcessingProfile[] profiles = { ScriptableObject.CreateInstance<PostProcessingProfile>(), ScriptableObject.CreateInstance<PostProcessingProfile>() };
         cam.AddComponent<PostProcessingBehaviour>();
@@ -213,19 +214,19 @@ public class ItemTests
     [Fact]
     public void J11_TheRightItemMakesTheObjectPlayItsAnimationsAndToggles()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
+        Reset();
+        PlayerController james = James();
         Item crowbar = Scene.Item("Crowbar", Item.ItemType.Usable);
         crowbar.PickUpItem();
-        GameObject planks = Scene.Make("Planks"), hole = Scene.Make("Hole", null, false);
+        GameObject planks = Make("Planks"), hole = Make("Hole", null, false);
         Animator plankAnim = planks.Anim(("Break", 1));
         Rigidbody2D rb = planks.AddComponent<Rigidbody2D>();
         rb.bodyType = RigidbodyType2D.Static;
-        GameObject board = Scene.Make("Boarded window", null, false);
+        GameObject board = Make("Boarded window", null, false);
         ItemInteraction interaction = board.With<ItemInteraction>(("itemToInteract", crowbar.gameObject), ("important", true), ("animationTrigger", true),
             ("animations", new List<ItemInteraction.AnimatorTrigger> { new ItemInteraction.AnimatorTrigger { animator = plankAnim, startTime = 0.5f, animationName = "Break" } }),
             ("objectTrigger", true), ("objects", new List<GameObject> { hole }), ("physicsTrigger", true), ("physicsObjs", new List<Rigidbody2D> { rb }),
-            ("SfxTrigger", true), ("SfxSound", Scene.Clip("crack")));
+            ("SfxTrigger", true), ("SfxSound", Clip("crack")));
         board.SetActive(true);
         james.triggeredObject = board;
         Item wrong = Scene.Item("Spoon", Item.ItemType.Usable);
@@ -250,6 +251,6 @@ public class ItemTests
         hole.SetActive(false);
         interaction.InteractItem();
         Assert.True(hole.activeSelf);
-        Assert.True(Scene.Playing("crack"));
+        Assert.True(Playing("crack"));
     }
 }

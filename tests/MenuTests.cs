@@ -5,32 +5,33 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using EazyTools.SoundManager;
 using Xunit;
+using static Scene;
 
 public class MenuTests
 {
     static GameObject Selected() { return EventSystem.current.currentSelectedGameObject; }
-    static Slider Slider(string name) { return Scene.Make(name).AddComponent<Slider>(); }
+    static Slider Slider(string name) { return Make(name).AddComponent<Slider>(); }
     static string Loaded() { return SceneManager.GetActiveScene().name; }
 
     [Fact]
     public void J15_PausingHoldsTimeAndJamesTillContinue()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
-        Scene.Make("EventSystem").AddComponent<EventSystem>();
-        GameObject menu = Scene.Make("PauseMenu", null, false), options = Scene.Make("Options", null, false), controls = Scene.Make("Controls", null, false);
-        GameObject cont = Scene.Make("btn_continue");
+        Reset();
+        PlayerController james = James();
+        Make("EventSystem").AddComponent<EventSystem>();
+        GameObject menu = Make("PauseMenu", null, false), options = Make("Options", null, false), controls = Make("Controls", null, false);
+        GameObject cont = Make("btn_continue");
         cont.AddComponent<Button>();
         foreach (GameObject g in new[] { menu, options, controls }) g.Anim();
-        PauseMenu pause = Scene.Make("Pause").With<PauseMenu>(("Options", options), ("Controls", controls), ("PauseMenuObject", menu), ("ContinueButton", cont));
+        PauseMenu pause = Make("Pause").With<PauseMenu>(("Options", options), ("Controls", controls), ("PauseMenuObject", menu), ("ContinueButton", cont));
         PlayerPrefs.SetFloat("MusicVolume", 0.4f);
-        SoundManager.PlayMusic(Scene.Clip("theme", 60), 1, true, false);
-        PauseMenuSounds sounds = Scene.Make("Sounds").With<PauseMenuSounds>(("musicSlider", Slider("music")), ("sfxSlider", Slider("sfx")));
+        SoundManager.PlayMusic(Clip("theme", 60), 1, true, false);
+        PauseMenuSounds sounds = Make("Sounds").With<PauseMenuSounds>(("musicSlider", Slider("music")), ("sfxSlider", Slider("sfx")));
         Engine.Step();
         Assert.Equal(0.4f, sounds.musicSlider.value);
         Assert.Equal(0.4f, SoundManager.globalMusicVolume);
 
-        Scene.Press(KeyCode.Escape);
+        Press(KeyCode.Escape);
         Assert.True(menu.activeSelf);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(cont, Selected());
@@ -47,7 +48,7 @@ public class MenuTests
         Assert.Equal(0.8f, PlayerPrefs.GetFloat("MusicVolume"));
         Assert.Contains(Resources.FindObjectsOfTypeAll(typeof(AudioSource)).Cast<AudioSource>(), s => s.clip && s.clip.name == "theme" && s.volume == 0.8f);
 
-        Scene.Press("Start");
+        Press("Start");
         Assert.True(james.canMove);
         Engine.Run(0.6f);
         Assert.False(controls.activeSelf);
@@ -57,7 +58,7 @@ public class MenuTests
         Assert.Equal(1f, Time.timeScale);
 
         Engine.BuildScenes.Add("Demo_Extended_Menu");
-        Scene.Press(KeyCode.Escape);
+        Press(KeyCode.Escape);
         pause.OnMenuButton();
         Engine.Run(1.5f);
         Assert.Equal("Demo_Extended_Menu", Loaded());
@@ -65,22 +66,22 @@ public class MenuTests
 
     static MainMenuManager MainMenu(out GameObject[] menus, out MenuJames menuJames)
     {
-        Scene.Make("EventSystem").AddComponent<EventSystem>();
-        Scene.Camera();
-        menus = new[] { Scene.Make("Play", null, false), Scene.Make("Options", null, false) };
+        Make("EventSystem").AddComponent<EventSystem>();
+        MainCamera();
+        menus = new[] { Make("Play", null, false), Make("Options", null, false) };
         foreach (GameObject m in menus) m.Anim(("Show", 0.5f), ("Hide", 0.4f));
-        GameObject jamesObj = Scene.Make("MenuJames", null, false);
+        GameObject jamesObj = Make("MenuJames", null, false);
         jamesObj.Anim();
         menuJames = jamesObj.AddComponent<MenuJames>();
-        GameObject main = Scene.Make("MainMenu", null, false), fade = Scene.Make("Fade");
+        GameObject main = Make("MainMenu", null, false), fade = Make("Fade");
         fade.Anim();
         main.AddComponent<MainMenuSoundLibrary>();
         main.GetComponent<MainMenuSoundLibrary>().musicSlider = Slider("music");
         main.GetComponent<MainMenuSoundLibrary>().sfxSlider = Slider("sfx");
-        main.GetComponent<MainMenuSoundLibrary>().music = Scene.Clip("menu", 60);
-        MainMenuManager manager = main.With<MainMenuManager>(("mainObject", Scene.Make("Main").Anim().gameObject), ("blackFadeScreen", fade), ("menuObjects", menus),
-            ("menuButtons", new[] { Scene.Make("btn_play").AddComponent<Button>(), Scene.Make("btn_options").AddComponent<Button>() }),
-            ("menuJames", menuJames), ("highlightBlock", new ColorBlock { normalColor = Color.red }), ("langText", Scene.Make("Lang").AddComponent<Text>()));
+        main.GetComponent<MainMenuSoundLibrary>().music = Clip("menu", 60);
+        MainMenuManager manager = main.With<MainMenuManager>(("mainObject", Make("Main").Anim().gameObject), ("blackFadeScreen", fade), ("menuObjects", menus),
+            ("menuButtons", new[] { Make("btn_play").AddComponent<Button>(), Make("btn_options").AddComponent<Button>() }),
+            ("menuJames", menuJames), ("highlightBlock", new ColorBlock { normalColor = Color.red }), ("langText", Make("Lang").AddComponent<Text>()));
         main.SetActive(true);
         jamesObj.SetActive(true);
         Engine.Step();
@@ -90,7 +91,7 @@ public class MenuTests
     [Fact]
     public void J16_NewGameDropsJamesAndLowersTheCameraIntoTheIntro()
     {
-        Scene.Reset();
+        Reset();
         Engine.BuildScenes.Add("Chapter_000_Intro");
         MainMenuManager manager = MainMenu(out GameObject[] menus, out MenuJames menuJames);
         Assert.True(SoundManager.HasMusic("menu"));
@@ -116,7 +117,7 @@ public class MenuTests
     [Fact]
     public void J16_SubMenusSwapAndCloseLanguagesCycleAndExitQuits()
     {
-        Scene.Reset();
+        Reset();
         LanguageScript.ChangeLanguage(Language.english);
         MainMenuManager manager = MainMenu(out GameObject[] menus, out MenuJames menuJames);
         Engine.Run(5);
@@ -151,9 +152,9 @@ public class MenuTests
     [Fact]
     public void J16_CreditsShowOneAtATimeAndNavigationIsExplicit()
     {
-        Scene.Reset();
-        Animator[] credits = Enumerable.Range(0, 3).Select(i => Scene.Make("Credit" + i).Anim(("Hide", 0.5f))).ToArray();
-        GameObject panel = Scene.Make("Credits", null, false);
+        Reset();
+        Animator[] credits = Enumerable.Range(0, 3).Select(i => Make("Credit" + i).Anim(("Hide", 0.5f))).ToArray();
+        GameObject panel = Make("Credits", null, false);
         Credits_Menu menu = panel.With<Credits_Menu>(("CreditObjects", credits), ("TimeDelay", 2f));
         panel.SetActive(true);
         Assert.Equal(new[] { true, false, false }, credits.Select(c => c.gameObject.activeSelf));
@@ -165,9 +166,9 @@ public class MenuTests
         Engine.Run(0.4f);
         Assert.False(credits[1].gameObject.activeSelf);
 
-        Button back = Scene.Make("btn_back").AddComponent<Button>();
-        Slider volume = Scene.Make("slider", null, false).AddComponent<Slider>();
-        volume.gameObject.With<Restrict_UI_Navigation>(("OnUpObject", back.gameObject), ("OnDownObject", Scene.Make("slider2").AddComponent<Slider>().gameObject));
+        Button back = Make("btn_back").AddComponent<Button>();
+        Slider volume = Make("slider", null, false).AddComponent<Slider>();
+        volume.gameObject.With<Restrict_UI_Navigation>(("OnUpObject", back.gameObject), ("OnDownObject", Make("slider2").AddComponent<Slider>().gameObject));
         volume.gameObject.SetActive(true);
         Engine.Step();
         Assert.Equal(Navigation.Mode.Explicit, volume.navigation.mode);
@@ -179,22 +180,22 @@ public class MenuTests
     [Fact]
     public void J17_TheDemoMenuAsksBeforeItActsAndContinues()
     {
-        Scene.Reset();
+        Reset();
         Engine.BuildScenes.AddRange(new[] { "Menu_Demo", "Demo_Extended" });
-        Scene.Make("EventSystem").AddComponent<EventSystem>();
-        Scene.Make("DontDestroy").AddComponent<DontDestroy>().Scenario = "Woods";
-        GameObject obj = Scene.Make("OBJ"), obj1 = Scene.Make("OBJ1"), yes1 = Scene.Make("Yes1"), newGame = Scene.Make("btn_newGame");
+        Make("EventSystem").AddComponent<EventSystem>();
+        Make("DontDestroy").AddComponent<DontDestroy>().Scenario = "Woods";
+        GameObject obj = Make("OBJ"), obj1 = Make("OBJ1"), yes1 = Make("Yes1"), newGame = Make("btn_newGame");
         GameObject selection = null, main = null, tutorial = null;
         Demo_Menu_Manager Menu()
         {
-            GameObject fade = Scene.Make("Fade");
-            selection = Scene.Make("Selection");
-            main = Scene.Make("Main", null, false);
-            tutorial = Scene.Make("Tutorial");
+            GameObject fade = Make("Fade");
+            selection = Make("Selection");
+            main = Make("Main", null, false);
+            tutorial = Make("Tutorial");
             foreach (GameObject g in new[] { fade, main, tutorial }) g.Anim();
             selection.Anim(("Options_Fade_Out", 0.5f), ("Sure_Check01_FadeOut", 0.5f), ("Sure_Check02_FadeOut", 0.5f));
-            return Scene.Make("Menu").With<Demo_Menu_Manager>(("FadeScreen", fade.GetComponent<Animator>()), ("SelectionMenu", selection.GetComponent<Animator>()),
-                ("MainMenu", main.GetComponent<Animator>()), ("OBJ", obj), ("OBJ1", obj1), ("FlashLight_Tutorial", tutorial), ("Yes1", yes1), ("music", Scene.Clip("demo", 60)));
+            return Make("Menu").With<Demo_Menu_Manager>(("FadeScreen", fade.GetComponent<Animator>()), ("SelectionMenu", selection.GetComponent<Animator>()),
+                ("MainMenu", main.GetComponent<Animator>()), ("OBJ", obj), ("OBJ1", obj1), ("FlashLight_Tutorial", tutorial), ("Yes1", yes1), ("music", Clip("demo", 60)));
         }
         Demo_Menu_Manager menu = Menu();
         Engine.Run(2.6f);

@@ -4,17 +4,18 @@ using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Scene;
 
 public class PakoTests
 {
     // A Pako as its prefab holds it: the AI on the root, the moving object with its animated sprite below.
     static PakoAI Pako(string name, float x, params float[] points)
     {
-        GameObject root = Scene.Make(name + " AI", null, false);
-        GameObject obj = Scene.Make(name, root.transform);
+        GameObject root = Make(name + " AI", null, false);
+        GameObject obj = Make(name, root.transform);
         obj.transform.position = new Vector3(x, 0, 0);
-        Scene.Make("Sprite", obj.transform).Anim();
-        List<Transform> waypoints = points.Select(p => { GameObject w = Scene.Make("Point"); w.transform.position = new Vector3(p, 0, 0); return w.transform; }).ToList();
+        Make("Sprite", obj.transform).Anim();
+        List<Transform> waypoints = points.Select(p => { GameObject w = Make("Point"); w.transform.position = new Vector3(p, 0, 0); return w.transform; }).ToList();
         return root.With<PakoAI>(("pakoOBJ", obj.transform), ("points", waypoints), ("detectLayers", (LayerMask)(1 << 9)));
     }
 
@@ -23,13 +24,13 @@ public class PakoTests
     [Fact]
     public void J21_PakoPatrolsSpotsJamesRunsHimDownAndTheWoodsReload()
     {
-        Scene.Reset();
+        Reset();
         Engine.BuildScenes.Add("Woods");
         SceneManager.LoadScene("Woods");
-        Scene.Make("DontDestroy").AddComponent<DontDestroy>();
-        GameObject fade = Scene.Make("DefaultFadeScreen");
+        Make("DontDestroy").AddComponent<DontDestroy>();
+        GameObject fade = Make("DefaultFadeScreen");
         fade.Anim();
-        PlayerController james = Scene.James(-30);
+        PlayerController james = James(-30);
         james.gameObject.layer = 9;
         PakoAI pako = Pako("Pako", 0, 2, -6);
         pako.gameObject.SetActive(true);
@@ -58,10 +59,10 @@ public class PakoTests
     [Fact]
     public void J21_ManualMoveWalksPakoLeftTillActivated()
     {
-        Scene.Reset();
+        Reset();
         PakoAI pako = Pako("Pako", 0, 0);
         pako.gameObject.SetActive(true);
-        Scene.Press(KeyCode.Q);
+        Press(KeyCode.Q);
         Engine.Run(1);
         Assert.Equal(-2f, pako.pakoOBJ.position.x, 1);
         pako.Activate(false);
@@ -72,10 +73,10 @@ public class PakoTests
     [Fact]
     public void J22_TheChaseTurnsTheCameraOnPakoThenEndsInTheLake()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
+        Reset();
+        PlayerController james = James();
         ProCamera2D.Instance.AddCameraTarget(james.transform);
-        GameObject wandering = Scene.Make("Pako wandering"), invis = Scene.Make("Invisible", null, false), invisTrigger = Scene.Make("Invisible trigger", null, false);
+        GameObject wandering = Make("Pako wandering"), invis = Make("Invisible", null, false), invisTrigger = Make("Invisible trigger", null, false);
         PakoAI chasingAI = Pako("Pako", -20, -20), lakeAI = Pako("Pako lake", 0, 0);
         GameObject chasing = chasingAI.gameObject;
         chasing.Anim();
@@ -83,14 +84,14 @@ public class PakoTests
         chasing.With<PakoChasingSolution>(("pakoOBJ", chasingAI.pakoOBJ.gameObject));
         AudioSource chase = chasing.AddComponent<AudioSource>();
         chase.enabled = false;
-        PakoChasingScenario scenario = Scene.Make("Scenario").With<PakoChasingScenario>(("pakoWandering", wandering), ("pakoChasing", chasing), ("pakoLake", lakeAI.gameObject),
-            ("invisCollider", invis), ("invisColliderTrigger", invisTrigger), ("PakoCutScene", Scene.Clip("cutscene")), ("PakoChase", chase));
-        james.GetComponent<JamesSFXs>().JamesCaughtByPako = Scene.Clip("caught");
+        PakoChasingScenario scenario = Make("Scenario").With<PakoChasingScenario>(("pakoWandering", wandering), ("pakoChasing", chasing), ("pakoLake", lakeAI.gameObject),
+            ("invisCollider", invis), ("invisColliderTrigger", invisTrigger), ("PakoCutScene", Clip("cutscene")), ("PakoChase", chase));
+        james.GetComponent<JamesSFXs>().JamesCaughtByPako = Clip("caught");
 
         scenario.StartTheScenario();
         Assert.False(wandering.activeSelf);
         Engine.Run(0.2f);
-        Assert.True(Scene.Playing("cutscene"));
+        Assert.True(Playing("cutscene"));
         Assert.False(james.canMove);
         Assert.Equal(chasing.transform.GetChild(0), ProCamera2D.Instance.CameraTargets[0].TargetTransform);
         Engine.Run(1);
@@ -101,7 +102,7 @@ public class PakoTests
         Assert.True(james.canMove && james.GodMode);
 
         scenario.FallInLake();
-        Assert.True(james.transform.GetChild(0).gameObject.Is("Slip_On_Lake") && Scene.Playing("caught"));
+        Assert.True(james.transform.GetChild(0).gameObject.Is("Slip_On_Lake") && Playing("caught"));
         Assert.Equal(-20f, lakeAI.pakoOBJ.parent.position.x);
         Assert.False(chase.enabled || chasing.GetComponent<Animator>().enabled);
         Engine.Run(2);
@@ -117,15 +118,15 @@ public class PakoTests
     [Fact]
     public void J22_TheChasingPakoCatchesJamesWithinTwoAndAHalf()
     {
-        Scene.Reset();
+        Reset();
         Engine.BuildScenes.Add("Lake");
         SceneManager.LoadScene("Lake");
-        Scene.Make("DontDestroy").AddComponent<DontDestroy>();
-        Scene.Make("DefaultFadeScreen").Anim();
-        PlayerController james = Scene.James(10);
-        GameObject zombie = Scene.Make("Zombie");
-        Scene.Make("Sprite", zombie.transform).Anim();
-        GameObject chaser = Scene.Make("Chaser", null, false);
+        Make("DontDestroy").AddComponent<DontDestroy>();
+        Make("DefaultFadeScreen").Anim();
+        PlayerController james = James(10);
+        GameObject zombie = Make("Zombie");
+        Make("Sprite", zombie.transform).Anim();
+        GameObject chaser = Make("Chaser", null, false);
         chaser.Anim();
         PakoChasingSolution solution = chaser.With<PakoChasingSolution>(("pakoOBJ", zombie));
         chaser.SetActive(true);
@@ -142,22 +143,22 @@ public class PakoTests
     [Fact]
     public void J23_CrowsFallTillStoppedThenMrsSmithWakes()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
+        Reset();
+        PlayerController james = James();
         Sprite falling = Scene.Sprite(), dead = Scene.Sprite();
-        GameObject[] seagulls = Enumerable.Range(0, 3).Select(i => Scene.Make("Seagull" + i, null, false)).ToArray();
+        GameObject[] seagulls = Enumerable.Range(0, 3).Select(i => Make("Seagull" + i, null, false)).ToArray();
         foreach (GameObject s in seagulls)
         {
-            GameObject bird = Scene.Make("Bird", s.transform);
+            GameObject bird = Make("Bird", s.transform);
             bird.Anim();
             bird.AddComponent<SpriteRenderer>();
             bird.With<SeagullFalling>(("fallingSprite", falling), ("deadSprite", dead));
         }
-        SeagullFallingManager manager = Scene.Make("Seagulls").With<SeagullFallingManager>(("seagulls", seagulls));
+        SeagullFallingManager manager = Make("Seagulls").With<SeagullFallingManager>(("seagulls", seagulls));
         PakoAI mrsSmithAI = Pako("MrsSmith", 50, 50);
         mrsSmithAI.enabled = false;
-        GameObject mrsSmithTrigger = Scene.Make("MrsSmithTrigger", null, false);
-        LakeScenario lake = Scene.Make("Lake").With<LakeScenario>(("mrsSmith", mrsSmithAI.gameObject), ("mrsSmithTrigger", mrsSmithTrigger), ("seagullManager", manager));
+        GameObject mrsSmithTrigger = Make("MrsSmithTrigger", null, false);
+        LakeScenario lake = Make("Lake").With<LakeScenario>(("mrsSmith", mrsSmithAI.gameObject), ("mrsSmithTrigger", mrsSmithTrigger), ("seagullManager", manager));
 
         lake.StartCrowFalling();
         Assert.True(seagulls.All(s => s.activeSelf));
@@ -182,17 +183,17 @@ public class PakoTests
         Assert.True(mrsSmithAI.enabled && james.canMove);
 
         foreach (GameObject s in seagulls) s.SetActive(false);
-        Scene.Press(KeyCode.Q);
+        Press(KeyCode.Q);
         Assert.True(seagulls.All(s => s.activeSelf));
     }
 
     [Fact]
     public void J24_TheMouseRunsFromJamesTurnsAtDoorsHidesAndIsGoneAtLast()
     {
-        Scene.Reset();
+        Reset();
         Engine.Layers[10] = "SideDoors";
-        PlayerController james = Scene.James();
-        GameObject mouse = Scene.Make("Mouse", null, false);
+        PlayerController james = James();
+        GameObject mouse = Make("Mouse", null, false);
         mouse.transform.position = new Vector3(-3, 0, 0);
         mouse.AddComponent<SpriteRenderer>();
         Mouse_AI ai = mouse.With<Mouse_AI>(("UnhideCounter", 2));
@@ -201,7 +202,7 @@ public class PakoTests
         Assert.True(mouse.transform.position.x < -3.5f);
         Assert.True(mouse.GetComponent<SpriteRenderer>().flipX);
 
-        GameObject door = Scene.Make("SideDoor");
+        GameObject door = Make("SideDoor");
         door.layer = 10;
         door.transform.position = new Vector3(mouse.transform.position.x - 1.2f, 0, 0);
         door.AddComponent<BoxCollider2D>();
@@ -210,9 +211,9 @@ public class PakoTests
         Engine.Run(0.1f);
         Assert.True(mouse.transform.position.x > x);
 
-        GameObject hole = Scene.Make("MouseHole");
+        GameObject hole = Make("MouseHole");
         hole.tag = "MouseHole";
-        GameObject eyes = Scene.Make("Eyes", hole.transform, false);
+        GameObject eyes = Make("Eyes", hole.transform, false);
         mouse.Enter(hole);
         Assert.True(eyes.activeSelf);
         Assert.False(mouse.GetComponent<SpriteRenderer>().enabled);

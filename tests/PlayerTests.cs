@@ -1,16 +1,17 @@
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class PlayerTests
 {
     [Fact]
     public void J1_WalksRunsWhereTheFloorAllowsTiresAndFaces()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
-        GameObject floor = Scene.Make("Floor");
+        Reset();
+        PlayerController james = James();
+        GameObject floor = Make("Floor");
         floor.tag = "Floor";
-        floor.With<FloorScript>(("footStepSounds", new System.Collections.Generic.List<AudioClip> { Scene.Clip("step1"), Scene.Clip("step2") }), ("canRun", false));
+        floor.With<FloorScript>(("footStepSounds", new System.Collections.Generic.List<AudioClip> { Clip("step1"), Clip("step2") }), ("canRun", false));
         GameObject sprite = james.transform.GetChild(0).gameObject;
         sprite.Enter(floor);
 
@@ -19,7 +20,7 @@ public class PlayerTests
         Assert.Equal(4f, james.rb.velocity.x, 3);
         Assert.True(james.transform.position.x > 3);
         sprite.GetComponent<GroundCheck>().PlayFootstepsSFX();
-        Assert.True(Scene.Playing("step2"));
+        Assert.True(Playing("step2"));
 
         Input.SetKey(KeyCode.LeftShift, true);
         Engine.Step();
@@ -50,8 +51,8 @@ public class PlayerActionTests
     [Fact]
     public void J1_TouchAtTheRightFifthWalksTwoTapsRunAndLettingGoStops()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
+        Reset();
+        PlayerController james = James();
         Input.SetTouches(new Touch { position = new Vector2(1800, 500), tapCount = 1 });
         Engine.Step();
         Assert.Equal(4f, james.rb.velocity.x, 3);
@@ -66,14 +67,14 @@ public class PlayerActionTests
     [Fact]
     public void J2_FlashlightTogglesWithFButtonBAndMobileButton()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
+        Reset();
+        PlayerController james = James();
         GameObject sprite = james.transform.GetChild(0).gameObject;
-        james.GetComponent<JamesSFXs>().ToggleFlashLight = Scene.Clip("click");
+        james.GetComponent<JamesSFXs>().ToggleFlashLight = Clip("click");
         james.hasFlashlight = true;
         james.canEquipFlashlight = true;
 
-        Scene.Press(KeyCode.F);
+        Press(KeyCode.F);
         Assert.True(sprite.Is("Flashlight_Equip"));
         Assert.False(james.canMove);
         Assert.False(Inventory.instance.CanEnableInventory);
@@ -81,9 +82,9 @@ public class PlayerActionTests
         Engine.Run(1);
         Assert.True(james.flashlightObject.activeSelf);
         Assert.True(james.flashlightEquiped && james.canMove && Inventory.instance.CanEnableInventory);
-        Assert.True(Scene.Playing("click"));
+        Assert.True(Playing("click"));
 
-        Scene.Press("B");
+        Press("B");
         Assert.True(sprite.Is("Flashlight_Remove"));
         Assert.False(james.flashlightObject.activeSelf);
         Engine.Run(1);
@@ -112,12 +113,12 @@ public class PlayerActionTests
     [Fact]
     public void J3_PaddleHitsPakoTillItDies()
     {
-        Scene.Reset();
+        Reset();
         Engine.Layers[8] = "AttackObject";
-        PlayerController james = Scene.James();
-        GameObject pako = Scene.Make("Pako", null, false);
-        GameObject pakoObj = Scene.Make("PakoObj", pako.transform);
-        GameObject body = Scene.Make("Body", pakoObj.transform);
+        PlayerController james = James();
+        GameObject pako = Make("Pako", null, false);
+        GameObject pakoObj = Make("PakoObj", pako.transform);
+        GameObject body = Make("Body", pakoObj.transform);
         body.transform.position = new Vector3(2.5f, 0, 0);
         body.layer = 8;
         body.Anim();
@@ -126,11 +127,11 @@ public class PlayerActionTests
         rb.bodyType = RigidbodyType2D.Static;
         PakoAI ai = pako.With<PakoAI>(("pakoOBJ", pakoObj.transform), ("health", 2), ("isActive", false), ("points", new System.Collections.Generic.List<Transform> { pakoObj.transform }));
         pako.SetActive(true);
-        GameObject paddle = Scene.Make("Paddle");
-        Scene.Make("Lake").With<LakeScenario>(("paddleObject", paddle)).PickUpPaddle();
+        GameObject paddle = Make("Paddle");
+        Make("Lake").With<LakeScenario>(("paddleObject", paddle)).PickUpPaddle();
         Assert.False(paddle.activeSelf);
 
-        Scene.Press(KeyCode.Space);
+        Press(KeyCode.Space);
         Assert.True(james.transform.GetChild(0).gameObject.Is("James_Paddle_Attack"));
         Assert.False(james.hasPaddle);
         Engine.Run(0.8f);
@@ -150,23 +151,23 @@ public class PlayerActionTests
     [Fact]
     public void J4_StompsBloodOntoTheScreenThenThanks()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
-        GameObject thanks = Scene.Make("ThankYou", null, false);
-        Scene.Make("Level1Manager").With<Level1Manager>(("ThankYouScreen", thanks), ("chapter_title", Scene.Make("Title", null, false)));
-        GameObject blood = Scene.Make("Blood_Screen");
-        for (int i = 0; i < 3; i++) Scene.Make("Blood" + i, blood.transform, false);
-        james.triggeredObject = Scene.Make("Zombie_Head");
+        Reset();
+        PlayerController james = James();
+        GameObject thanks = Make("ThankYou", null, false);
+        Make("Level1Manager").With<Level1Manager>(("ThankYouScreen", thanks), ("chapter_title", Make("Title", null, false)));
+        GameObject blood = Make("Blood_Screen");
+        for (int i = 0; i < 3; i++) Make("Blood" + i, blood.transform, false);
+        james.triggeredObject = Make("Zombie_Head");
 
-        Scene.Press(KeyCode.S);
+        Press(KeyCode.S);
         Assert.True(blood.transform.GetChild(0).gameObject.activeSelf);
         Assert.False(james.canMove);
-        Scene.Press(KeyCode.S);
+        Press(KeyCode.S);
         Assert.False(blood.transform.GetChild(1).gameObject.activeSelf);
         Engine.Run(2);
-        Scene.Press(KeyCode.S);
+        Press(KeyCode.S);
         Engine.Run(2);
-        Scene.Press(KeyCode.S);
+        Press(KeyCode.S);
         Assert.True(blood.transform.GetChild(2).gameObject.activeSelf);
         Assert.False(thanks.activeSelf);
         Engine.Run(3);
@@ -176,8 +177,8 @@ public class PlayerActionTests
     [Fact]
     public void J5_IdleTouchInTheMiddleLightsACigaretteAfterPuttingTheFlashlightAway()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
+        Reset();
+        PlayerController james = James();
         GameObject sprite = james.transform.GetChild(0).gameObject;
         james.flashlightObject.SetActive(true);
         james.flashlightEquiped = true;

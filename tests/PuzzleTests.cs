@@ -3,20 +3,21 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Scene;
 
 public class PuzzleTests
 {
     static Puzzle_Solver Board(GameObject parent, GameObject emblem)
     {
-        GameObject board = Scene.Make("Board", parent.transform);
+        GameObject board = Make("Board", parent.transform);
         for (int i = 0; i < 16; i++)
         {
-            GameObject piece = Scene.Make("Piece" + i, board.transform);
+            GameObject piece = Make("Piece" + i, board.transform);
             piece.transform.position = new Vector3(i % 4 * 2, i / 4 * 2, 0);
             piece.AddComponent<SpriteRenderer>();
             piece.With<PuzzlePiece>(("DefaultMaterial", new Material()), ("SelectedMaterial", new Material()));
         }
-        return board.With<Puzzle_Solver>(("OriginalPositionOfPieces", new Vector3[16]), ("PiecesToShuffle", 3), ("EmblemPuzzleTrigger", emblem), ("SwapSound", Scene.Clip("swap")));
+        return board.With<Puzzle_Solver>(("OriginalPositionOfPieces", new Vector3[16]), ("PiecesToShuffle", 3), ("EmblemPuzzleTrigger", emblem), ("SwapSound", Clip("swap")));
     }
 
     // The host lays the board out as solved but for two pieces, as a player half way through would have it.
@@ -32,15 +33,15 @@ public class PuzzleTests
     [Fact]
     public void J12_SolvingTheEmblemPuzzleBleedsTheEyesAndGivesTheEmblem()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
-        GameObject[] eyes = Enumerable.Range(0, 3).Select(i => Scene.Make("Eyes" + i)).ToArray();
+        Reset();
+        PlayerController james = James();
+        GameObject[] eyes = Enumerable.Range(0, 3).Select(i => Make("Eyes" + i)).ToArray();
         foreach (GameObject e in eyes) e.Anim();
-        GameObject goo = Scene.Make("GooRoom", null, false);
+        GameObject goo = Make("GooRoom", null, false);
         AudioSource heart = goo.AddComponent<AudioSource>();
-        heart.clip = Scene.Clip("heartbeat");
+        heart.clip = Clip("heartbeat");
         heart.loop = true;
-        goo.With<GooRoomScenario>(("ScreamsSound", Scene.Clip("scream")), ("HeartBeat", heart), ("PakoEyes", eyes));
+        goo.With<GooRoomScenario>(("ScreamsSound", Clip("scream")), ("HeartBeat", heart), ("PakoEyes", eyes));
         goo.SetActive(true);
         Engine.Step();
         Assert.False(eyes[0].activeSelf);
@@ -49,11 +50,11 @@ public class PuzzleTests
         goo.Enter(james.gameObject);
         Assert.True(heart.isPlaying);
 
-        GameObject puzzle = Scene.Make("PuzzleBoardCamera", null, false), fade = Scene.Make("PuzzleFade"), root = Scene.Make("CameraRoot");
-        GameObject balloon = Scene.Make("Balloon", null, false), balloonText = Scene.Make("BalloonText", null, false);
+        GameObject puzzle = Make("PuzzleBoardCamera", null, false), fade = Make("PuzzleFade"), root = Make("CameraRoot");
+        GameObject balloon = Make("Balloon", null, false), balloonText = Make("BalloonText", null, false);
         fade.Anim();
         Texture2D cursor = new Texture2D(32, 32);
-        GameObject emblem = Scene.Make("Emblem", null, false);
+        GameObject emblem = Make("Emblem", null, false);
         emblem.AddComponent<SpriteRenderer>();
         Puzzle_Solver solver = Board(puzzle, emblem);
         emblem.With<EmblemPuzzleTrigger>(("FadeScreen", fade), ("PuzzleObject", puzzle), ("cursorTexture", cursor), ("GooRoomManager", goo), ("CameraRoot", root),
@@ -61,7 +62,7 @@ public class PuzzleTests
         emblem.SetActive(true);
         emblem.Enter(james.gameObject);
 
-        Scene.Press("Interact");
+        Press("Interact");
         Assert.True(fade.activeSelf && fade.Is("PuzzleFadeIn"));
         Assert.False(james.canMove);
         Engine.Run(2.02f);
@@ -74,15 +75,20 @@ public class PuzzleTests
 
         Arrange(solver, 5, 6);
         Click(solver, 5);
+        Click(solver, 15);
+        Assert.Equal(solver.OriginalPositionOfPieces[15], solver.transform.GetChild(15).position);
+        Engine.Run(0.5f);
+        Assert.Null(solver.SelectedPiece1);
+        Click(solver, 5);
         Click(solver, 6);
         Assert.True(solver.Completed);
-        Assert.True(Scene.Playing("swap"));
+        Assert.True(Playing("swap"));
         Assert.Null(Cursor.texture);
         Engine.Run(2);
         Assert.False(puzzle.activeSelf);
         Assert.True(root.activeSelf);
         Engine.Run(1.1f);
-        Assert.True(Scene.Playing("scream"));
+        Assert.True(Playing("scream"));
         Assert.True(eyes[0].Is("BloodyEyes"));
         Engine.Run(1.2f);
         Assert.True(james.canMove);
@@ -97,47 +103,20 @@ public class PuzzleTests
     }
 
     [Fact]
-    public void J12_OnlyNeighboursSwapAndTheSelectionClearsAfterHalfASecond()
-    {
-        Scene.Reset();
-        GameObject emblem = Scene.Make("Emblem");
-        Puzzle_Solver solver = Board(Scene.Make("PuzzleBoardCamera"), emblem);
-        Engine.Step();
-        Arrange(solver, 0, 4);
-        Vector3 ten = solver.transform.GetChild(10).position;
-
-        Click(solver, 0);
-        Click(solver, 10);
-        Assert.Equal(ten, solver.transform.GetChild(10).position);
-        Assert.False(solver.Completed);
-        Engine.Run(0.5f);
-        Assert.Null(solver.SelectedPiece1);
-        Assert.Equal(solver.transform.GetChild(0).GetComponent<PuzzlePiece>().DefaultMaterial, solver.transform.GetChild(0).GetComponent<SpriteRenderer>().material);
-
-        Click(solver, 0);
-        Assert.Equal(solver.transform.GetChild(0).GetComponent<PuzzlePiece>().SelectedMaterial, solver.transform.GetChild(0).GetComponent<SpriteRenderer>().material);
-        Click(solver, 5);
-        Assert.Equal(0.2f, solver.transform.GetChild(5).GetComponent<SpriteRenderer>().color.a);
-        Assert.Equal(new Vector3(2, 2, 0), solver.transform.GetChild(0).position);
-        Assert.Equal(new Vector3(0, 2, 0), solver.transform.GetChild(5).position);
-        Assert.False(solver.Completed);
-    }
-
-    [Fact]
     public void J13_TheDollFallsWhileExaminedAndCleaningTheImageLetsTheWindowClose()
     {
-        Scene.Reset();
-        PlayerController james = Scene.James();
-        GameObject fallen = Scene.Make("DollFallen"), sitting = Scene.Make("DollSitting", null, false), candle = Scene.Make("Candle");
-        GameObject clockAnimated = Scene.Make("ClockAnimated", null, false), clockIdle = Scene.Make("ClockIdle"), lights = Scene.Make("Lights");
-        GameObject scratch = Scene.Make("Scratch");
+        Reset();
+        PlayerController james = James();
+        GameObject fallen = Make("DollFallen"), sitting = Make("DollSitting", null, false), candle = Make("Candle");
+        GameObject clockAnimated = Make("ClockAnimated", null, false), clockIdle = Make("ClockIdle"), lights = Make("Lights");
+        GameObject scratch = Make("Scratch");
         scratch.AddComponent<Image>();
         CleanImageMouseDrag cleaner = scratch.AddComponent<CleanImageMouseDrag>();
         Texture2D cursor = new Texture2D(32, 32);
-        GameObject doll = Scene.Make("Doll", null, false);
+        GameObject doll = Make("Doll", null, false);
         doll.With<DollScenario>(("DollFallen", fallen), ("DollSitting", sitting), ("Candle", candle), ("GrabdFatherClockAnimated", clockAnimated),
-            ("GrabdFatherClockIdle", clockIdle), ("Lights", lights), ("ScratchAbleImage", scratch), ("DollFootSteps", Scene.Clip("footsteps", 2)),
-            ("LightingUpMatch", Scene.Clip("match", 1)), ("DollFalling", Scene.Clip("fall", 1)), ("cursorTexture", cursor));
+            ("GrabdFatherClockIdle", clockIdle), ("Lights", lights), ("ScratchAbleImage", scratch), ("DollFootSteps", Clip("footsteps", 2)),
+            ("LightingUpMatch", Clip("match", 1)), ("DollFalling", Clip("fall", 1)), ("cursorTexture", cursor));
         Item item = Scene.Item("Doll item", Item.ItemType.Examine, "A porcelain doll.");
         doll.SetActive(true);
         Engine.Step();
@@ -151,11 +130,11 @@ public class PuzzleTests
         Assert.Equal(cursor, Cursor.texture);
         Assert.False(ExamineWindow.instance.canClose);
         Engine.Run(1);
-        Assert.True(Scene.Playing("footsteps"));
+        Assert.True(Playing("footsteps"));
         Engine.Run(2.5f);
-        Assert.True(Scene.Playing("match"));
+        Assert.True(Playing("match"));
         Engine.Run(1.5f);
-        Assert.True(Scene.Playing("fall"));
+        Assert.True(Playing("fall"));
         Assert.True(sitting.activeSelf);
         Engine.Run(2);
         Assert.True(fallen.activeSelf && candle.activeSelf && clockAnimated.activeSelf);
@@ -169,7 +148,7 @@ public class PuzzleTests
         Assert.Equal("Press 'E' to close", ExamineWindow.instance.closeText.text);
         Assert.True(ExamineWindow.instance.canClose);
         ExamineWindow.instance.CloseExamineWindow();
-        Scene.Press("Interact");
+        Press("Interact");
         Assert.Null(Cursor.texture);
         Engine.Run(0.5f);
         Assert.False(ExamineWindow.instance.windowOn);

@@ -71,7 +71,7 @@ public static class Scene
     // with the dialogue bubble, the examine window and the main camera beside him.
     public static PlayerController James(float x = 0)
     {
-        Camera();
+        MainCamera();
         GameObject bubble = Make("DialogueBubble", null, false);
         Make("Dialogue").With<Dialogue>(("dialogueObject", bubble), ("text", bubble.AddComponent<TextMeshPro>()), ("textWriteSpeed", 0.01f));
         GameObject window = Make("ExamineWindow");
@@ -128,7 +128,7 @@ public static class Scene
         return item;
     }
 
-    public static GameObject Camera()
+    public static GameObject MainCamera()
     {
         GameObject cam = Make("Main Camera", null, false);
         cam.tag = "MainCamera";
