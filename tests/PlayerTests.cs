@@ -37,6 +37,8 @@ public class PlayerTests
         Assert.True(james.isTired);
         Assert.False(james.canMove);
         Assert.Equal(0f, james.rb.velocity.x);
+        Engine.Run(10.1f);
+        Assert.False(james.isTired);
 
         james.isLimping = true;
         james.canMove = true;

@@ -16,6 +16,7 @@ namespace EazyTools.SoundManager
 
         static void Play(AudioClip clip, float volume, bool loop, Kind kind)
         {
+            foreach (Audio a in audios) if (a.source && !a.source.isPlaying) Object.Destroy(a.source.gameObject);
             audios.RemoveAll(a => !a.source || !a.source.isPlaying);
             GameObject go = new GameObject(kind.ToString());
             Object.DontDestroyOnLoad(go);

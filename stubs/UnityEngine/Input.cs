@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum KeyCode { None, A, D, F, L, Q, S, T, Space, LeftShift, Escape, Return, KeypadEnter, UpArrow, DownArrow }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Ended }
 
     public struct Touch
     {

@@ -41,7 +41,7 @@ namespace UnityEngine
         }
     }
 
-    public enum HideFlags { None, HideInHierarchy, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { None }
 
     public class GameObject : Object
     {
@@ -249,7 +249,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsNotSerialized && !f.IsInitOnly;
+                    bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly;
                     if (!serialized || f.GetValue(o) != null) continue;
                     Type ft = f.FieldType;
                     if (ft == typeof(string)) f.SetValue(o, "");

@@ -23,7 +23,7 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current { get; set; }
+        public static EventSystem current { get; private set; }
         public GameObject currentSelectedGameObject { get; private set; }
         void Awake() { current = this; }
         public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
@@ -53,7 +53,7 @@ namespace UnityEngine.UI
 
     public struct Navigation
     {
-        public enum Mode { None, Horizontal, Vertical, Automatic, Explicit }
+        public enum Mode { None, Explicit }
         public Mode mode { get; set; }
         public Selectable selectOnLeft { get; set; }
         public Selectable selectOnRight { get; set; }
