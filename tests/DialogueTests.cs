@@ -56,13 +56,16 @@ public class DialogueTests
     {
         Reset();
         James();
-        Dialogue.instance.text.maxVisibleCharacters = 10;
-        Dialogue.instance.ShowText("one two three four", DialougeType.None);
+        Dialogue.instance.text.maxVisibleCharacters = 8;
+        Dialogue.instance.ShowText("one two one four", DialougeType.None);
         Engine.Run(0.5f);
         Assert.Equal("one two ", Said());
         Press("Interact");
         Engine.Run(0.5f);
-        Assert.Equal("three four ", Said());
+        Assert.Equal("one ", Said());
+        Press("Interact");
+        Engine.Run(0.5f);
+        Assert.Equal("four ", Said());
 
         Engine.BuildScenes.Add("Chapter_000_Intro");
         SceneManager.LoadScene(0);

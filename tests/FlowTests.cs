@@ -86,6 +86,7 @@ public class FlowTests
         Assert.True(fade.Is("FadeIn"));
         Engine.Run(0.5f);
         Assert.Equal("Chapter_001_The_Fall", Loaded());
+        Assert.False(SoundManager.HasMusic("intro"));
     }
 
     static Level1Manager Level(bool startAnimation, out GameObject title)

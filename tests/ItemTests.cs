@@ -27,11 +27,10 @@ public class ItemTests
         Assert.True(window.gameObject.Is("Show"));
         Assert.True(Playing("paper"));
         Assert.False(james.canMove);
-        window.CloseExamineWindow();
-        Engine.Step();
+        Press("Interact");
         Assert.True(window.windowOn);
         Engine.Run(0.5f);
-        window.CloseExamineWindow();
+        Press("Interact");
         Assert.True(window.gameObject.Is("Hide"));
         Engine.Run(0.5f);
         Assert.False(window.windowOn);

@@ -140,14 +140,13 @@ public class PlayerActionTests
         Assert.True(body.Is("LoseHealth"));
         Assert.Equal(1, Scene.Get<int>(ai, "health"));
         Assert.True(james.hasPaddle);
-        Engine.Run(0.6f);
 
         james.SwingPaddleMobile();
         Engine.Run(0.8f);
         Assert.True(body.Is("Die"));
         Assert.Equal(0, Scene.Get<int>(ai, "health"));
         Assert.Equal(0f, rb.gravityScale);
-        Assert.False(body.GetComponent<BoxCollider2D>().enabled);
+        Assert.False(body.GetComponent<BoxCollider2D>().enabled || ai.isActive);
     }
 
     [Fact]
@@ -159,6 +158,9 @@ public class PlayerActionTests
         Make("Level1Manager").With<Level1Manager>(("ThankYouScreen", thanks), ("chapter_title", Make("Title", null, false)));
         GameObject blood = Make("Blood_Screen");
         for (int i = 0; i < 3; i++) Make("Blood" + i, blood.transform, false);
+        james.triggeredObject = Make("Crate");
+        Press(KeyCode.S);
+        Assert.True(james.canMove);
         james.triggeredObject = Make("Zombie_Head");
 
         Press(KeyCode.S);

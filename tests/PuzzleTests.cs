@@ -147,7 +147,6 @@ public class PuzzleTests
         Assert.False(scratch.activeSelf);
         Assert.Equal("Press 'E' to close", ExamineWindow.instance.closeText.text);
         Assert.True(ExamineWindow.instance.canClose);
-        ExamineWindow.instance.CloseExamineWindow();
         Press("Interact");
         Assert.Null(Cursor.texture);
         Engine.Run(0.5f);

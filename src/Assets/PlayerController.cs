@@ -112,7 +112,7 @@ public class PlayerController : MonoBehaviour
         if(hasPaddle && Input.GetKeyDown(KeyCode.Space) && !onlyWalk) {
             StartCoroutine(PaddleSwing());
         }
-        if(Input.GetKeyDown(KeyCode.S) && triggeredObject && canStomp) {
+        if(Input.GetKeyDown(KeyCode.S) && triggeredObject && canStomp && triggeredObject.name == "Zombie_Head") {
             canMove = false;
             canEquipFlashlight = false;
             Inventory.instance.CanEnableInventory = false;

@@ -207,6 +207,6 @@ public class PakoAI : MonoBehaviour
         if (dead) { yield break; }
 
         yield return new WaitForSeconds(1);
-        isActive = true;
+        isActive = health > 0;
     }
 }

@@ -14,12 +14,12 @@ namespace EazyTools.SoundManager
 
         static float Global(Kind kind) { return kind == Kind.Music ? globalMusicVolume : kind == Kind.Sound ? globalSoundsVolume : globalUISoundsVolume; }
 
-        static void Play(AudioClip clip, float volume, bool loop, Kind kind)
+        static void Play(AudioClip clip, float volume, bool loop, Kind kind, bool persist = false)
         {
             foreach (Audio a in audios) if (a.source && !a.source.isPlaying) Object.Destroy(a.source.gameObject);
             audios.RemoveAll(a => !a.source || !a.source.isPlaying);
             GameObject go = new GameObject(kind.ToString());
-            Object.DontDestroyOnLoad(go);
+            if (persist) Object.DontDestroyOnLoad(go);
             AudioSource source = go.AddComponent<AudioSource>();
             source.clip = clip;
             source.loop = loop;
@@ -32,7 +32,7 @@ namespace EazyTools.SoundManager
         public static void PlayUISound(AudioClip clip) { Play(clip, 1, false, Kind.UISound); }
         public static void PlayMusic(AudioClip clip, float volume, bool loop, bool persist, float fadeInSeconds = 1, float fadeOutSeconds = 1)
         {
-            Play(clip, volume, loop, Kind.Music);
+            Play(clip, volume, loop, Kind.Music, persist);
         }
 
         public static void StopAllMusic()

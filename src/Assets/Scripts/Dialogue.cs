@@ -100,10 +100,10 @@ public class Dialogue : MonoBehaviour
                 else if (textUI.isTextTruncated)
                 {
                     // Eliminats
-                    stacksContainer[index].words.Remove(words[i]);
+                    stacksContainer[index].words.RemoveAt(stacksContainer[index].words.Count - 1);
 
                     // Borrar la actual
-                    textUI.text = string.Empty;
+                    textUI.text = words[i];
                     // Pasar al siguiente Stack
                     index++;
                     stacksContainer.Add(new StackContainer());
@@ -127,10 +127,10 @@ public class Dialogue : MonoBehaviour
                 else if (text.isTextTruncated)
                 {
                     // Eliminats
-                    stacksContainer[index].words.Remove(words[i]);
+                    stacksContainer[index].words.RemoveAt(stacksContainer[index].words.Count - 1);
 
                     // Borrar la actual
-                    text.text = string.Empty;
+                    text.text = words[i];
                     // Pasar al siguiente Stack
                     index++;
                     stacksContainer.Add(new StackContainer());

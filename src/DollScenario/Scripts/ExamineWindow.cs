@@ -64,7 +64,10 @@ public class ExamineWindow : MonoBehaviour
 
     void Update()
     {
-
+        if (Input.GetButtonDown("Interact") || Input.GetButtonDown("A"))
+        {
+            CloseExamineWindow();
+        }
     }
 
     public void CloseExamineWindow()
