@@ -38,6 +38,7 @@ public class Level1SoundLibrary : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
         SoundManager.PlaySound(c);
+        StartCoroutine(RepeatingSound(c, delay));
     }
     #endregion
 }

@@ -181,7 +181,7 @@ public class Puzzle_Solver : MonoBehaviour
                 }
 
                 //checks if the Randomized number is already stored
-                if (shuffledIndex[i] == Randomize)
+                if (System.Array.IndexOf(shuffledIndex, Randomize, 0, count) >= 0)
                 {
                     //If True, break the loop and check again for different number
                     break;

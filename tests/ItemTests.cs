@@ -225,7 +225,7 @@ public class ItemTests
         ItemInteraction interaction = board.With<ItemInteraction>(("itemToInteract", crowbar.gameObject), ("important", true), ("animationTrigger", true),
             ("animations", new List<ItemInteraction.AnimatorTrigger> { new ItemInteraction.AnimatorTrigger { animator = plankAnim, startTime = 0.5f, animationName = "Break" } }),
             ("objectTrigger", true), ("objects", new List<GameObject> { hole }), ("physicsTrigger", true), ("physicsObjs", new List<Rigidbody2D> { rb }),
-            ("SfxTrigger", true), ("SfxSound", Clip("crack")));
+            ("SfxTrigger", true), ("SfxSound", Clip("crack", 0.05f)));
         board.SetActive(true);
         james.triggeredObject = board;
         Item wrong = Scene.Item("Spoon", Item.ItemType.Usable);
@@ -246,10 +246,10 @@ public class ItemTests
         Assert.Equal(RigidbodyType2D.Dynamic, rb.bodyType);
         Assert.False(board.GetComponent<DialogueObjectTrigger>().enabled);
 
-        interaction.important = false;
+        interaction.animationTrigger = false;
         hole.SetActive(false);
         interaction.InteractItem();
-        Assert.True(hole.activeSelf);
+        Assert.True(hole.activeSelf && james.canMove);
         Assert.True(Playing("crack"));
     }
 }

@@ -64,6 +64,11 @@ public class PlayerActionTests
         Input.SetTouches();
         Engine.Step();
         Assert.Equal(0f, james.rb.velocity.x);
+        Input.SetTouches(new Touch { position = new Vector2(960, 500) });
+        Input.SetAxis("Horizontal", 1);
+        Input.SetKey(KeyCode.LeftShift, true);
+        Engine.Step();
+        Assert.True(StaminaScript.instance.staminaBar.fillAmount > 0.994f);
     }
 
     [Fact]
@@ -141,6 +146,8 @@ public class PlayerActionTests
         Assert.Equal(1, Scene.Get<int>(ai, "health"));
         Assert.True(james.hasPaddle);
 
+        body.transform.position = new Vector3(-2.5f, 0, 0);
+        james.transform.GetChild(0).localScale = new Vector3(-1, 1, 1);
         james.SwingPaddleMobile();
         Engine.Run(0.8f);
         Assert.True(body.Is("Die"));
@@ -196,5 +203,8 @@ public class PlayerActionTests
         Assert.True(sprite.Is("James_Ligting_Cig") || sprite.Is("James_Smoking"));
         Engine.Run(12);
         Assert.True(sprite.Is("James_Smoking"));
+        Input.SetTouches(new Touch { position = new Vector2(1900, 540), tapCount = 1 });
+        Engine.Run(1);
+        Assert.True(james.canMove && !james.IsIdle);
     }
 }

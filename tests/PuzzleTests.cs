@@ -17,7 +17,7 @@ public class PuzzleTests
             piece.AddComponent<SpriteRenderer>();
             piece.With<PuzzlePiece>(("DefaultMaterial", new Material()), ("SelectedMaterial", new Material()));
         }
-        return board.With<Puzzle_Solver>(("OriginalPositionOfPieces", new Vector3[16]), ("PiecesToShuffle", 3), ("EmblemPuzzleTrigger", emblem), ("SwapSound", Clip("swap")));
+        return board.With<Puzzle_Solver>(("OriginalPositionOfPieces", new Vector3[16]), ("PiecesToShuffle", 10), ("EmblemPuzzleTrigger", emblem), ("SwapSound", Clip("swap")));
     }
 
     // The host lays the board out as solved but for two pieces, as a player half way through would have it.
@@ -70,6 +70,7 @@ public class PuzzleTests
         Assert.False(root.activeSelf);
         Assert.Equal(cursor, Cursor.texture);
         Assert.Equal(new Vector3(6, 6, 0), solver.OriginalPositionOfPieces[15]);
+        Assert.Equal(10, Get<int[]>(solver, "shuffledIndex").Distinct().Count());
         bool home = Enumerable.Range(0, 16).All(i => solver.transform.GetChild(i).position == solver.OriginalPositionOfPieces[i]);
         Assert.Equal(home, solver.Completed);
 

@@ -84,8 +84,14 @@ public class WorldTests
         Press(KeyCode.L);
         Assert.Equal(new Vector3(4, 1, 0), james.transform.position);
         Assert.True(ghost.activeSelf && !door.activeSelf && !late.activeSelf);
+        GameObject later = Make("Later");
+        data.AddObject(later, false);
+        Press(KeyCode.L);
+        Assert.True(later.activeSelf);
         SceneManager.LoadScene("House");
         Assert.True(data);
+        Make("Data").AddComponent<GameDataController>();
+        Assert.Equal(data, GameDataController.instance);
     }
 
     [Fact]

@@ -36,7 +36,7 @@ public class ItemInteraction : MonoBehaviour
     }
 
     public void InteractItem() {
-        if(important) {
+        if(important && animationTrigger && animations.Count > 0) {
             PlayerController.instance.canMove = false;
             if (animationTrigger)
             {
@@ -89,6 +89,7 @@ public class ItemInteraction : MonoBehaviour
                 PlayerController.instance.canMove = true;
                 TriggerObjects();
                 TriggerPhysics();
+                TriggerSfx();
                 GetComponent<DialogueObjectTrigger>().Disable();
             }
         }

@@ -133,7 +133,7 @@ public class PlayerController : MonoBehaviour
         PlayAnimation("James_Paddle_Attack");
         FreezeMovement();
         LayerMask lm = (1 << LayerMask.NameToLayer("AttackObject"));
-        Vector2 endPos = new Vector2(transform.position.x + 3.5f, transform.position.y);
+        Vector2 endPos = new Vector2(transform.position.x + 3.5f * transform.GetChild(0).localScale.x, transform.position.y);
         RaycastHit2D hit = Physics2D.Linecast(transform.position, endPos, lm);
         if (hit.transform) {
             hit.transform.parent.parent.GetComponent<PakoAI>().GetsHit();
@@ -145,7 +145,7 @@ public class PlayerController : MonoBehaviour
     void FixedUpdate() {
       float horizontalMove =   Input.GetAxisRaw("Horizontal");
       
-        if(canMove) {
+        if(canMove || IsIdle && Input.touchCount > 0) {
             if(isLimping) {
                 rb.velocity = new Vector2(horizontalMove * LimpingSpeed * Time.fixedDeltaTime , rb.velocity.y);
             }
@@ -161,7 +161,7 @@ public class PlayerController : MonoBehaviour
             else {
                 rb.velocity = new Vector2(horizontalMove * walkingSpeed * Time.fixedDeltaTime , rb.velocity.y);
             }
-            if (!GodMode) {
+            if (!GodMode && Input.touchCount == 0) {
                 if (Mathf.Abs(rb.velocity.x) > 6)
                 {
                     StaminaScript.instance.BurnStamina(0.2f);
@@ -185,7 +185,7 @@ public class PlayerController : MonoBehaviour
 
                     if (Input.GetTouch(0).position.x > Screen.width - (Screen.width / 5 ) && touch.phase != TouchPhase.Ended)
                     {
-                        if (ExamineWindow.instance.windowOn || flashlightEquiped)
+                        if (ExamineWindow.instance.windowOn || flashlightEquiped || IsIdle)
                         {
                             ResetIdleTime();
 
@@ -214,7 +214,7 @@ public class PlayerController : MonoBehaviour
                     }
                     else if (Input.GetTouch(0).position.x < Screen.width / 5 && touch.phase != TouchPhase.Ended)
                     {
-                        if (ExamineWindow.instance.windowOn || flashlightEquiped)
+                        if (ExamineWindow.instance.windowOn || flashlightEquiped || IsIdle)
                         {
                             ResetIdleTime();
 

@@ -54,7 +54,7 @@ public class EmblemPuzzleTrigger : Item
                             StartCoroutine("PuzzleCloseDelay");
                         }
                     }
-                    else
+                    else if (!FadeScreen.activeSelf)
                     {
                         FadeScreen.gameObject.SetActive(true);
                         Anim.Play("PuzzleFadeIn");

@@ -169,7 +169,7 @@ public class DialogueObjectTrigger : MonoBehaviour
 
                 if (audioTrigger && !animationTrigger && !textTrigger)
                 {
-                    StartCoroutine(EnableMovementAfterWhile(clip.length));
+                    StartCoroutine(EnableMovementAfterWhile(clip.length + timeToTriggerAudio));
                 }
 
                 if (GetComponent<ScenarioTrigger>())

@@ -14,6 +14,7 @@ public class GameDataController : MonoBehaviour {
 
     void Awake()
     {
+        if (instance && instance != this) { Destroy(gameObject); return; }
         DontDestroyOnLoad(this);
 
         GetCurrentSceneObjects();
@@ -75,7 +76,7 @@ public class GameDataController : MonoBehaviour {
 
         foreach (SceneObject item in gameData.modifiedObjects)
         {
-            allObjs.Find(Item => Item == item.obj).SetActive(item.visible);
+            allObjs.Find(Item => Item == item.obj)?.SetActive(item.visible);
         }
     }
 

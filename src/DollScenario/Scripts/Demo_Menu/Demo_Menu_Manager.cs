@@ -99,7 +99,7 @@ public class Demo_Menu_Manager : MonoBehaviour
         else if (opt == 2)
         {
             FadeScreen.Play("FadeIn");
-            yield return new WaitForSeconds(SelectionMenu.GetCurrentAnimatorStateInfo(0).length);
+            yield return new WaitForSeconds(FadeScreen.GetCurrentAnimatorStateInfo(0).length);
             DontDestroy.Instance.Scenario = string.Empty;
 
             SceneManager.LoadScene("Menu_Demo");

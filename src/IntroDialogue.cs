@@ -27,7 +27,7 @@ public class IntroDialogue : MonoBehaviour
 
     private void Update()
     {
-        if (Input.GetButtonDown("Interact") || Input.GetButtonDown("A"))
+        if ((Input.GetButtonDown("Interact") || Input.GetButtonDown("A")) && i < 5)
         {
 
             StartCoroutine(WaitTillNext(0));
