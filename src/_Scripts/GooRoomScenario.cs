@@ -49,14 +49,11 @@ public class GooRoomScenario : MonoBehaviour
 
     IEnumerator DELAY ()
     {
-        int a = 0;
-        EyesAnimator[a].Play("BloodyEyes");
+        EyesAnimator[0].Play("BloodyEyes");
         yield return new WaitForSeconds(0.5f);
-        a = 1;
-        EyesAnimator[a].Play("BloodyEyes");
+        EyesAnimator[1].Play("BloodyEyes");
         yield return new WaitForSeconds(0.5f);
-        a = 2;
-        EyesAnimator[a].Play("BloodyEyes");
+        EyesAnimator[2].Play("BloodyEyes");
         yield return new WaitForSeconds(0.2f);
         HeartBeat.Stop();
     }

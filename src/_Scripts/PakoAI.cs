@@ -97,7 +97,6 @@ public class PakoAI : MonoBehaviour
         if (Vector3.Distance(pakoOBJ.transform.position, GameObject.FindGameObjectWithTag("Player").transform.position) > 2.5f)
         {
             PlayAnimation("Run");
-            Vector3 pos = GameObject.FindGameObjectWithTag("Player").transform.position;
             pakoOBJ.transform.Translate(dynamicSpeed * dir * Time.fixedDeltaTime);
         }
         else
@@ -150,7 +149,7 @@ public class PakoAI : MonoBehaviour
             else { dynamicSpeed += 0.08f; }
 
         }
-        hit = Physics2D.Linecast(start, end, (int)detectLayers);
+        hit = Physics2D.Linecast(start, end, detectLayers);
 
         if (hit.transform)
         {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Linq;
 
 public class GameDataController : MonoBehaviour {
 
@@ -43,7 +42,7 @@ public class GameDataController : MonoBehaviour {
 
     void GetCurrentSceneObjects()
     {
-        Object[] objs = Resources.FindObjectsOfTypeAll(typeof(GameObject)) as Object[];
+        Object[] objs = Resources.FindObjectsOfTypeAll(typeof(GameObject));
         List<GameObject> goList = new List<GameObject>();
         foreach (Object obj in objs)
         {
@@ -52,12 +51,12 @@ public class GameDataController : MonoBehaviour {
                 GameObject go = (GameObject)obj;
                 if (go.hideFlags == HideFlags.None)
                 {
-                    goList.Add((GameObject)obj);
+                    goList.Add(go);
                 }
             }
         }
 
-        allObjs = goList.ToList();
+        allObjs = goList;
     }
 
     void GetChildrenObjects(GameObject go)
@@ -83,8 +82,7 @@ public class GameDataController : MonoBehaviour {
     public void AddObject(GameObject obj, bool visible)
     {
         gameData.available = true;
-        SceneObject temp = new SceneObject(obj, visible);
-        gameData.modifiedObjects.Add(temp);
+        gameData.modifiedObjects.Add(new SceneObject(obj, visible));
     }
 
     void SaveData()
