@@ -101,32 +101,32 @@ public class Animate_Text : MonoBehaviour {
 
     void TriggerText()
     {
-        int x;
-        string whatever;
+        int index;
+        string s;
 
         switch (PlayerPrefs.GetString("language"))
         {
             case "english":
                 {
                     if (textsEN.Count == 0)
-                        whatever = " ";
+                        s = " ";
                     else
                     {
-                        x = Random.Range(0, textsEN.Count);
-                        whatever = textsEN[x];
-                        Text_Mesh.text = whatever;
+                        index = Random.Range(0, textsEN.Count);
+                        s = textsEN[index];
+                        Text_Mesh.text = s;
                     }
                 }
                 break;
             case "spanish":
                 {
                     if (textsSP.Count == 0)
-                        whatever = " ";
+                        s = " ";
                     else
                     {
-                        x = Random.Range(0, textsSP.Count);
-                        whatever = textsSP[x];
-                        Text_Mesh.text = whatever;
+                        index = Random.Range(0, textsSP.Count);
+                        s = textsSP[index];
+                        Text_Mesh.text = s;
                     }
                 }
                 break;
@@ -134,17 +134,17 @@ public class Animate_Text : MonoBehaviour {
             case "dutch":
                 {
                     if (textsDU.Count == 0)
-                        whatever = " ";
+                        s = " ";
                     else
                     {
-                        x = Random.Range(0, textsDU.Count);
-                        whatever = textsDU[x];
-                        Text_Mesh.text = whatever;
+                        index = Random.Range(0, textsDU.Count);
+                        s = textsDU[index];
+                        Text_Mesh.text = s;
                     }
                 }
                 break;
             default:
-                whatever = "ERROR!";
+                s = "ERROR!";
                 break;
         }
     }

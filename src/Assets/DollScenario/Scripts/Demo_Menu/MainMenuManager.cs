@@ -162,9 +162,9 @@ public class MainMenuManager : MonoBehaviour
         {
             langIndex = LanguageScript.NumberOfLanguages() - 1;
         }
-        Language temp = (Language)langIndex;
-        langText.text = temp.ToString();
-        LanguageScript.ChangeLanguage(temp);
+        Language curLanguage = (Language)langIndex;
+        langText.text = curLanguage.ToString();
+        LanguageScript.ChangeLanguage(curLanguage);
     }
 
     public void ChangeScene(string scene)
