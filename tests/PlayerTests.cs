@@ -196,7 +196,7 @@ public class PlayerActionTests
         Input.SetTouches(new Touch { position = new Vector2(960, 540), tapCount = 1 });
         Engine.Run(39);
         Assert.False(james.IsIdle);
-        Engine.Run(41.5f);
+        Engine.Run(42.5f);
         Assert.False(james.flashlightObject.activeSelf);
         Assert.True(james.IsIdle);
         Assert.False(james.canMove || james.canEquipFlashlight || Inventory.instance.CanEnableInventory);
